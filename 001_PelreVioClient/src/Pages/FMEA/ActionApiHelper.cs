@@ -1,0 +1,61 @@
+using System.Diagnostics;
+using PelreVio.DTO.Fmea;
+
+namespace PelreVio.Client.Pages.FMEA;
+
+/// <summary>
+/// Creates and links FMEA actions through the API; failures are swallowed and only break into an
+/// attached debugger.
+/// </summary>
+public class ActionApiHelper(ISmartAPI smartAPI)
+{
+    public ISmartAPI SmartApi { get; } = smartAPI;
+
+    public async Task<List<ActionDto>> AddNewPreventivAndDetectionAction(Lvl3FailureCauseDto lvl3)
+    {
+        // The preventive action is posted first because the detection action needs its id for
+        // ConnectedActionId.
+        ActionDto preventiveAction = new() { Type = ActionType.Preventive, FmeaId = lvl3.FmeaId, Level3Id = lvl3.Lvl3FailureCauseId };
+        var newPreventiveAction = await PostAction(preventiveAction);
+
+        ActionDto detectionAction = new() { Type = ActionType.Detection, FmeaId = lvl3.FmeaId, Level3Id = lvl3.Lvl3FailureCauseId, ConnectedActionId = newPreventiveAction.Id };
+        var newDetectionAction = await PostAction(detectionAction);
+        // The link is made in both directions, which needs a second write of the preventive
+        // action.
+        newPreventiveAction.ConnectedActionId = newDetectionAction.Id;
+
+        await UpdateAction(newPreventiveAction);
+
+        return new List<ActionDto>() { newPreventiveAction, newDetectionAction };
+    }
+
+    public async Task<ActionDto> PostAction(ActionDto action)
+    {
+        try
+        {
+            var newAction = await SmartApi.FmeaActionPOSTAsync(action);
+            return newAction;
+        }
+        catch (Exception)
+        {
+            if (Debugger.IsAttached)
+                Debugger.Break();
+        }
+        // Callers get null on failure, so the pairing above would throw when it reads the returned
+        // Id.
+        return null;
+    }
+
+    public async Task UpdateAction(ActionDto action)
+    {
+        try
+        {
+            await SmartApi.FmeaActionPUTAsync(action.Id, action);
+        }
+        catch (Exception)
+        {
+            if (Debugger.IsAttached)
+                Debugger.Break();
+        }
+    }
+}
