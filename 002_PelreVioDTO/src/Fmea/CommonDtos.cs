@@ -17,6 +17,7 @@ public enum ProcessTypeDescriptionEnum
 
 public enum ParameterVisiblityEnum
 {
+    Invalid = 0,
     Global = 1,
     Company = 2,
     FMEA = 3
@@ -65,6 +66,7 @@ public enum ResourceTypeEnum
 /// </summary>
 public enum ParameterTypeEnum
 {
+    Invalid = 0,
     Fmea5M = 1,
     Rating,
     RiskLevel,

@@ -1,4 +1,3 @@
-using PelreVio.Domain.Enums.CAQ;
 using System.ComponentModel.DataAnnotations;
 
 namespace PelreVio.DTO.Global;

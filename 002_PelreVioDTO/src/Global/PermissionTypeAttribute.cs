@@ -1,4 +1,3 @@
-using PelreVio.Domain.Enums.CAQ;
 
 namespace PelreVio.DTO.Global;
 
