@@ -1,7 +1,7 @@
 using PelreVio.Client.Pages.FMEA;
 using PelreVio.Client.Pages.FMEA.ProcessFlow;
 using PelreVio.Client.Pages.FMEA.Smart;
-using PelreVio.Client.Pages.FMEA.Parameter.ParameterTable;
+using static PelreVio.Client.Pages.FMEA.Parameter.ParameterTable;
 using PelreVio.Client.Pages.Global.User;
 using PelreVio.Client.Services;
 using PelreVio.Translations;

@@ -103,45 +103,6 @@ public class TestSticky : ComponentBase
                         <td contenteditable="true"><div>Zufallsdaten 8</div></td></tr></table>
         """;
 
-    private const string ScriptMarkup = """
-        <script>
-            window.stickyColumnManager = {
-                initialize: function() {
-                    function updateColumnWidths() {
-                        const cols = ['first', 'second', 'third', 'fourth'];
-                        cols.forEach(col => {
-                            const elements = document.querySelectorAll(`.${col}-col`);
-                            if (elements.length > 0) {
-                                const width = elements[0].offsetWidth + 'px';
-                                document.documentElement.style.setProperty(`--${col}-col-width`, width);
-                            }
-                        });
-                    }
-
-                    updateColumnWidths();
-                    window.addEventListener('resize', updateColumnWidths);
-
-                    const observer = new MutationObserver(() => {
-                        updateColumnWidths();
-                    });
-
-                    observer.observe(document.querySelector('.table-wrapper'), { childList: true, subtree: true, characterData: true });
-
-                    return {
-                        observer: observer,
-                        resizeHandler: updateColumnWidths
-                    };
-                },
-                cleanup: function(handlers) {
-                    if (handlers) {
-                        handlers.observer.disconnect();
-                        window.removeEventListener('resize', handlers.resizeHandler);
-                    }
-                }
-            };
-        </script>
-        """;
-
     [Inject]
     private IJSRuntime JSRuntime { get; set; }
 
@@ -180,10 +141,6 @@ public class TestSticky : ComponentBase
         builder.AddMarkupContent(15, PlainTableMarkup);
         builder.CloseElement();
         builder.AddMarkupContent(16, "\r\n\r\n");
-
-        // The script is rendered as markup after the table, and stickyColumnManager must exist on
-        // window before the toggle calls initialize.
-        builder.AddMarkupContent(17, ScriptMarkup);
     }
 
     private async Task ToggleSticky()

@@ -15,7 +15,6 @@ using System.Diagnostics;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using PelreVio.DTO.Company;
 using PelreVio.Translations;
 
 namespace PelreVio.Client.Pages.FMEA.Actions;
@@ -395,7 +394,7 @@ public partial class ActionTable
             if (fmea.CompanyId is not null)
             {
                 bool hasWritePermissionsFmea = await PermissionService.HasPermissionAsync(
-                    PermissionLevelEnum.Basic,
+                    PermissionLevelEnum.Write,
                     (int)fmea.CompanyId!,
                     PermissionEnum.FmeaManagement);
                 if (hasWritePermissionsFmea)
@@ -431,12 +430,13 @@ public partial class ActionTable
         if (datagrid is not null)
         {
             // The grid can pass the wrong data item to this handler, which stops later background
-            // work. After 500 ms any edit still open is ended. InvokeAsync brings that call back
-            // onto the renderer's context, because Task.Run runs it elsewhere.
+            // work. After 500 ms, once no cell is being edited any more, the batch is ended and
+            // saved. InvokeAsync brings that call back onto the renderer's context, because
+            // Task.Run runs it elsewhere.
             _ = Task.Run(async () =>
             {
                 await Task.Delay(500);
-                if (datagrid.IsEdit)
+                if (!datagrid.IsEdit)
                 {
                     await InvokeAsync(async () => { await datagrid.EndEditAsync(); });
                 }

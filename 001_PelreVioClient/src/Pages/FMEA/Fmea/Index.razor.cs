@@ -103,7 +103,7 @@ namespace PelreVio.Client.Pages.FMEA.Fmea
                 errorMessage = ex.Message;
             }
             // Runs even after a load failure, so the write flag is always refreshed.
-            hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.FmeaUsers);
+            hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.FmeaManagement);
         }
 
         private async Task LoadFmeas(QueryParameters queryParams = null)

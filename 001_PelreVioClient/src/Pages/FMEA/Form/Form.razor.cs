@@ -21,10 +21,7 @@ using Syncfusion.Blazor.Buttons;
 using Newtonsoft.Json;
 
 using PelreVio.Client.Helper;
-using PelreVio.Client.Factories;
 using PelreVio.DTO;
-using PelreVio.DTO.Extensions;
-using PelreVio.DTO.Enums;
 using PelreVio.DTO.Fmea;
 using PelreVio.Translations;
 

@@ -236,5 +236,10 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         {
             await SmartApi.MDLegalARegulatoryReqDELETEAsync(id);
         }
+
+        private sealed class RenderModeInteractiveAutoAttribute : RenderModeAttribute
+        {
+            public override IComponentRenderMode Mode => RenderMode.InteractiveAuto;
+        }
     }
 }

@@ -188,7 +188,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
                 content.OpenElement(4, "div");
                 content.AddAttribute(5, "class", "row");
                 // All four panels use the same component and differ only in heading and LLType.
-                RenderLessonsLearnedPanel(content, 6, "TOP Customer complaints", c, LessonsLearnedTypeEnum.CustomerComplaints);
+                RenderLessonsLearnedPanel(content, 6, "TOP Customer complaints", c, LessonsLearnedTypeEnum.CustomerComplaint);
                 RenderLessonsLearnedPanel(content, 7, "TOP Warranty cases", c, LessonsLearnedTypeEnum.WarrantyCases);
                 content.CloseElement();
 

@@ -63,7 +63,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
                 var llTotal = await SmartApi.LLComparableProductItemCountByMasterDataIdAsync(masterData.MasterDataId);
                 lessonsLearndCount = llTotal;
 
-                hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.FmeaEdit);
+                hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.MasterData);
             }
             catch (Exception ex)
             {

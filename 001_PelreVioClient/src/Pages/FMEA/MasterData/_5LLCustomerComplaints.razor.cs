@@ -54,10 +54,10 @@ public partial class _5LLCustomerComplaints : ComponentBase
         // "Count" header.
         TranslationCount = LLType switch
         {
-            LessonsLearnedTypeEnum.WARRANTY => "Count [ppm]",
-            LessonsLearnedTypeEnum.INTERNALFEEDBACK => "Count [pieces]",
-            LessonsLearnedTypeEnum.PROCESSAUDIT => "Count [%]",
-            LessonsLearnedTypeEnum.SYSTEMAUDIT => "Count [%]",
+            LessonsLearnedTypeEnum.WarrantyCases => "Count [ppm]",
+            LessonsLearnedTypeEnum.CustomerComplaint => "Count [pieces]",
+            LessonsLearnedTypeEnum.Scrap => "Count [%]",
+            LessonsLearnedTypeEnum.Rework => "Count [%]",
             _ => TranslationCount
         };
 
@@ -94,7 +94,7 @@ public partial class _5LLCustomerComplaints : ComponentBase
         {
             // Warranty and internal feedback grids show Failure Effect first; the audit grids only
             // have Failure Mode.
-            var field = LLType == LessonsLearnedTypeEnum.WARRANTY || LLType == LessonsLearnedTypeEnum.INTERNALFEEDBACK
+            var field = LLType == LessonsLearnedTypeEnum.WarrantyCases || LLType == LessonsLearnedTypeEnum.CustomerComplaint
                 ? nameof(newEntry.FailureEffect)
                 : nameof(newEntry.FailureMode);
             await datagrid.EditCellAsync(0, field);

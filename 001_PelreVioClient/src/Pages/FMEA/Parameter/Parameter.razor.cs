@@ -41,7 +41,7 @@ public partial class Parameter
         Fmea = await SmartApi.FmeaGETAsync(FmeaId);
         HasWritePermissions = await PermissionService.HasPermissionAsync(
             PermissionLevelEnum.Write,
-            PermissionEnum.Fmea_Parameter
+            PermissionEnum.ParameterManagement
         );
 
         await base.OnInitializedAsync();

@@ -47,11 +47,9 @@ public partial class ProcessFlow
         try
         {
             var processFlowItemsTask = SmartApi.ProcessFlowGETByFmeaIdAsync(FmeaId);
-            var parameterTask = SmartApi.ParameterAllAsync(ParameterTypeEnum.ProcessFlowType, null, FmeaId);
+            var parameterTask = SmartApi.ParameterAllAsync(ParameterTypeEnum.ProcessType, null, FmeaId, null);
             var hasWritePermissionsTask = PermissionService
-                .HasPermissionAsync(PermissionLevelEnum.WriteDelete,
-                    PermissionEnum.SystemAdmin | PermissionEnum.FmeaEdit |
-                    PermissionEnum.E8DEdit | PermissionEnum.CalibrationPlanningEdit);
+                .HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.ProcessFlow);
 
             var processFlowItemsResult = await processFlowItemsTask;
             processFlowItems = processFlowItemsResult.ToList();

@@ -32,13 +32,8 @@ namespace PelreVio.Client.Pages.FMEA.Smart
     using PelreVio.Client;
     using PelreVio.Client.Pages;
     using PelreVio.Client.Services;
-    using PelreVio.Client.Utilities.Validators;
-    using PelreVio.Localization;
     using PelreVio.DTO;
     using PelreVio.DTO.Fmea;
-    using PelreVio.Utilities;
-    using PelreVio.Client.Utilities.Bootstrap;
-    using PelreVio.Client.Pages._Templates.SmartTemplate;
 
     [Authorize]
     public class SmartLvl1EditDialog : ComponentBase
@@ -69,10 +64,9 @@ namespace PelreVio.Client.Pages.FMEA.Smart
             builder.AddAttribute(1, "Width", "350px");
             builder.AddAttribute(2, "IsModal", true);
             builder.AddAttribute(3, "Visible", IsVisible);
-            // Keeps the local flag in step when the dialog closes itself, for example by Escape.
-            // Only the local value changes here; the parent is not notified through
-            // IsVisibleChanged.
-            builder.AddAttribute(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { IsVisible = value; }));
+            // Keeps the local flag in step when the dialog closes itself, for example by Escape,
+            // and tells the parent through IsVisibleChanged.
+            builder.AddAttribute(4, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => IsVisibleChanged.InvokeAsync(IsVisible = value)));
             builder.AddAttribute(5, "ChildContent", (RenderFragment)(dialogContent =>
             {
                 dialogContent.OpenComponent<DialogTemplates>(6);

@@ -40,6 +40,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
         [Parameter] public EventCallback<bool> ActionModalVisibilityChanged { get; set; }
 
         [Parameter] public int? ActionModalLvl3Id { get; set; }
+        [Parameter] public EventCallback<int?> ActionModalLvl3IdChanged { get; set; }
 
 
         private enum Direction { Left, Right }
@@ -165,6 +166,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
                     // The id is set before the visibility callback so the parent sees which
                     // failure cause the modal is for when it reacts to the change.
                     ActionModalLvl3Id = RightClickParameter.Lvl3FailureCause.Lvl3FailureCauseId;
+                    await ActionModalLvl3IdChanged.InvokeAsync(ActionModalLvl3Id);
                     await ActionModalVisibilityChanged.InvokeAsync(ActionModalVisibility);
                 }
                 #endregion
@@ -185,7 +187,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
             int newOrder = OrderHelper.GetNewOrder(Lvl3FailureCauseList.Where(i => i.ProcessFlowItemId == lvl3.ProcessFlowItemId).Cast<IOrder>().ToList(), lvl3, direction);
             // The new column belongs to the same FMEA and process flow item as the clicked column
             // and carries the computed order.
-            Lvl3FailureCauseDto lvl3FailureCauseDto = SmartHelper.GetNewLvl3Item(FmeaId, lvl3.ProcessFlowItemId, Order: newOrder);
+            Lvl3FailureCauseDto lvl3FailureCauseDto = SmartHelper.GetNewLvl3Item(FmeaId, lvl3.ProcessFlowItemId, order: newOrder);
             await SmartApiHelper.Lvl3CreateOrUpdateHandler(Lvl3FailureCauseList, lvl3FailureCauseDto);
             // The parent is notified only after the create call has been awaited.
             await Lvl3StateChange.InvokeAsync();

@@ -49,9 +49,8 @@ namespace PelreVio.Client.Pages.FMEA.Smart
             builder.AddComponentParameter(3, "AllowDragging", true);
             builder.AddComponentParameter(4, "Visible", IsVisible);
             // Keeps the local flag in step when the dialog closes itself, such as on close or
-            // escape; IsVisibleChanged is not raised here, so the parent's binding only learns of
-            // a close made through submit.
-            builder.AddComponentParameter(5, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => { IsVisible = value; }));
+            // escape, and tells the parent's binding through IsVisibleChanged.
+            builder.AddComponentParameter(5, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => IsVisibleChanged.InvokeAsync(IsVisible = value)));
             builder.AddAttribute(6, "ChildContent", (RenderFragment)(dialogBuilder =>
             {
                 dialogBuilder.OpenComponent<DialogTemplates>(7);

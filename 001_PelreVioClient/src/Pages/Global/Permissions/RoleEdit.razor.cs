@@ -113,25 +113,25 @@ namespace PelreVio.Client.Pages.Global.Permissions
                     columnsBuilder.AddComponentParameter(42, "HeaderText", "Read");
                     // The first argument is the level the switch shows and toggles. The second is
                     // the grant level the user needs to change it.
-                    columnsBuilder.AddAttribute(43, "Template", PermissionTemplate(PermissionLevelEnum.READ, PermissionLevelEnum.GRANT_READ));
+                    columnsBuilder.AddAttribute(43, "Template", PermissionTemplate(PermissionLevelEnum.Read, PermissionLevelEnum.GrantRead));
                     columnsBuilder.CloseComponent();
 
                     columnsBuilder.OpenComponent<TreeGridColumn>(52);
                     columnsBuilder.AddComponentParameter(53, "Field", "Write");
                     columnsBuilder.AddComponentParameter(54, "HeaderText", "Write");
-                    columnsBuilder.AddAttribute(55, "Template", PermissionTemplate(PermissionLevelEnum.WRITE, PermissionLevelEnum.GRANT_WRITE));
+                    columnsBuilder.AddAttribute(55, "Template", PermissionTemplate(PermissionLevelEnum.Write, PermissionLevelEnum.GrantWrite));
                     columnsBuilder.CloseComponent();
 
                     columnsBuilder.OpenComponent<TreeGridColumn>(64);
                     columnsBuilder.AddComponentParameter(65, "Field", "GrantRead");
                     columnsBuilder.AddComponentParameter(66, "HeaderText", "Grant Read");
-                    columnsBuilder.AddAttribute(67, "Template", PermissionTemplate(PermissionLevelEnum.GRANT_READ, PermissionLevelEnum.GRANT_READ));
+                    columnsBuilder.AddAttribute(67, "Template", PermissionTemplate(PermissionLevelEnum.GrantRead, PermissionLevelEnum.GrantRead));
                     columnsBuilder.CloseComponent();
 
                     columnsBuilder.OpenComponent<TreeGridColumn>(76);
                     columnsBuilder.AddComponentParameter(77, "Field", "GrantWrite");
                     columnsBuilder.AddComponentParameter(78, "HeaderText", "Grant Write");
-                    columnsBuilder.AddAttribute(79, "Template", PermissionTemplate(PermissionLevelEnum.GRANT_WRITE, PermissionLevelEnum.GRANT_WRITE));
+                    columnsBuilder.AddAttribute(79, "Template", PermissionTemplate(PermissionLevelEnum.GrantWrite, PermissionLevelEnum.GrantWrite));
                     columnsBuilder.CloseComponent();
                 }));
                 gridBuilder.CloseComponent();
@@ -153,7 +153,7 @@ namespace PelreVio.Client.Pages.Global.Permissions
                 var item = context as PermissionDto;
                 // Only leaf items get a switch; folders show how many leaves below them have this
                 // level set.
-                if (item.PermissionType != PermissionTypeEnum.DIR)
+                if (item.PermissionType != PermissionTypeEnum.Category)
                 {
                     // A switch is on when any role-permission row for this item carries the level
                     // bit; Level is a flag set, so one row can hold several levels.
@@ -191,7 +191,7 @@ namespace PelreVio.Client.Pages.Global.Permissions
             var rolePermissionTask = SmartApi.RolePermissionAllAsync(RoleId);
             var userPermissionTask = PermissionService.GetPermissionsAsync();
             // This call is awaited on its own while the other four requests are already running.
-            hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.WRITE, PermissionEnum.ROLE);
+            hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.RoleManagement);
 
             // After WhenAll the awaits below return at once; they only unwrap the results.
             await Task.WhenAll(
@@ -298,7 +298,7 @@ namespace PelreVio.Client.Pages.Global.Permissions
             var count = 0;
             foreach (var child in children)
             {
-                if (child.PermissionType != PermissionTypeEnum.DIR)
+                if (child.PermissionType != PermissionTypeEnum.Category)
                 {
                     count += rolePermissions.Any(rp => rp.PermissionId == child.PermissionId && rp.Level.HasFlag(typ)) ? 1 : 0;
                 }

@@ -17,7 +17,7 @@ namespace PelreVio.Client.Pages.Global.Permissions
         protected override async Task OnInitializedAsync()
         {
             // Controls the add button, command column and grid delete setting.
-            hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.write, PermissionEnum.RedefineUserRolePermissions);
+            hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.RoleManagement);
 
             var roleList = await SmartApi.RoleAllAsync();
             roles = roleList.ToList();

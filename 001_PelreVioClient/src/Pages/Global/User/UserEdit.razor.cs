@@ -64,7 +64,7 @@ public class UserEdit : ComponentBase
             hasPasswordChangePermissions =
                 await PermissionService.HasPermissionAsync(
                     PermissionLevelEnum.Write,
-                    PermissionEnum.UserCredentialEdit
+                    PermissionEnum.UserResetPassword
                 );
             // Permissions are read before the user is fetched, so a failed fetch still leaves the
             // permission flags set and the form renders with the empty default model.

@@ -41,7 +41,7 @@ public class UserIndex : ComponentBase
         );
         hasCreatePermissions = await PermissionService.HasPermissionAsync(
             PermissionLevelEnum.Write,
-            PermissionEnum.UserAdd
+            PermissionEnum.UserCreate
         );
         var users = await SmartApi.UserAllAsync();
         // Copied into a list so single rows can be removed after a delete.
