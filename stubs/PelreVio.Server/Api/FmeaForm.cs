@@ -36,7 +36,7 @@ public static class FmeaForm
         var lines = new List<FmeaFormLineDto>();
         foreach (var (cause, process, step) in causes)
         {
-            var causeModes = modes.Where(m => network23.Any(n => n.Lvl3FailureCauseId == cause.Lvl3FailureCauseId && n.Lvl2FailureModeId == m.Lvl2FailureModeId)).ToList();
+            var causeModes = modes.Where(m => network23.Any(n => n.Lvl3FailureCauseId == cause.Lvl3FailureCauseId && n.Lvl2FailureModeId == m.Lvl2FailureModeId)).ToList<Lvl2FailureModeDto?>();
             var causeActions = actions.Where(a => a.Level3Id == cause.Lvl3FailureCauseId).ToList();
             foreach (var mode in causeModes.Count > 0 ? causeModes : [null])
             {

@@ -10,10 +10,7 @@ public static partial class SmartApiEndpoints
 {
     private static void MapAccess(RouteGroupBuilder api)
     {
-        api.MapGet("Permission", () =>
-            Enum.GetValues<PermissionCategoryEnum>().Select(c => Describe(c))
-                .Concat(Enum.GetValues<PermissionEnum>().Select(p => Describe(p)))
-                .ToList());
+        api.MapGet("Permission", () => Describe<PermissionCategoryEnum>().Concat(Describe<PermissionEnum>()).ToList());
         api.MapGet("MaxPermission", (ClaimsPrincipal user, MemoryStore s) => MaxPermissions(s, UserId(user)));
 
         api.MapGet("Role", (MemoryStore s) => s.Roles.ToList());
@@ -83,16 +80,19 @@ public static partial class SmartApiEndpoints
     }
 
     /// <summary>
-    /// A permission or category as its enum field's attributes describe it; the id is the enum value.
+    /// The categories or permissions of the enum in the order they are declared, each as its
+    /// field's attributes describe it; the id is the enum value.
     /// </summary>
-    private static PermissionDto Describe(Enum value)
+    private static IEnumerable<PermissionDto> Describe<TEnum>() where TEnum : struct, Enum =>
+        typeof(TEnum).GetFields(BindingFlags.Public | BindingFlags.Static).Select(Describe);
+
+    private static PermissionDto Describe(FieldInfo field)
     {
-        var field = value.GetType().GetField(value.ToString())!;
-        var ident = field.GetCustomAttribute<IdentAttribute>()?.Ident ?? value.ToString();
+        var ident = field.GetCustomAttribute<IdentAttribute>()?.Ident ?? field.Name;
         var description = field.GetCustomAttribute<DescriptionAttribute>()?.Description ?? "";
         return new PermissionDto
         {
-            PermissionId = Convert.ToInt32(value),
+            PermissionId = Convert.ToInt32(field.GetValue(null)),
             Ident = ident,
             Translation = ident,
             Description = description,
