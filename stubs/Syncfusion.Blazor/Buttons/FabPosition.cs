@@ -1,0 +1,4 @@
+// Stand-in for Syncfusion.Blazor's FabPosition.
+namespace Syncfusion.Blazor.Buttons;
+
+public enum FabPosition { BottomRight }
