@@ -7,11 +7,11 @@ namespace Syncfusion.Blazor;
 
 internal static class StubUtil
 {
-    /// <summary>Converts a value (a number, a date, an enum name...) to T; null or "" gives default.</summary>
+    /// <summary>Converts a value (a number, a date, an enum name...) to T; null, "" or an object that is no such value gives default.</summary>
     public static T? To<T>(object? value)
     {
-        if (value is null || value is "") return default;
         if (value is T t) return t;
+        if (value is not IConvertible || value is "") return default;
         var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
         return (T)(type.IsEnum ? Enum.Parse(type, value.ToString()!) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
     }
