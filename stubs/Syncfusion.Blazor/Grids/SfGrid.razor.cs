@@ -198,6 +198,12 @@ public partial class SfGrid<TValue> : IGridParent, IDisposable
     private static IEnumerable<GridColumn> Leaves(IEnumerable<GridColumn> columns) =>
         columns.Where(c => c.Visible).SelectMany(c => c.Columns.Count > 0 ? Leaves(c.Columns) : [c]);
 
+    /// <summary>The field of the primary key column (usually hidden).</summary>
+    private string? KeyField => All(columns).FirstOrDefault(c => c.IsPrimaryKey)?.Field;
+
+    private static IEnumerable<GridColumn> All(IEnumerable<GridColumn> columns) =>
+        columns.SelectMany(c => All(c.Columns).Prepend(c));
+
     private static int Depth(IEnumerable<GridColumn> columns) =>
         columns.Where(c => c.Visible).Select(c => c.Columns.Count > 0 ? 1 + Depth(c.Columns) : 1).DefaultIfEmpty(1).Max();
 
@@ -410,7 +416,7 @@ public partial class SfGrid<TValue> : IGridParent, IDisposable
         }
         if (dataManager != null)
         {
-            var key = Leaves(columns).FirstOrDefault(c => c.IsPrimaryKey)?.Field;
+            var key = KeyField;
             if (isNew) await dataManager.GetAdaptor().InsertAsync(dataManager, item, null);
             else await dataManager.GetAdaptor().UpdateAsync(dataManager, item, key, null);
         }
@@ -453,7 +459,7 @@ public partial class SfGrid<TValue> : IGridParent, IDisposable
             if (args.Cancel) return;
             if (dataManager != null)
             {
-                var key = Leaves(columns).FirstOrDefault(c => c.IsPrimaryKey)?.Field;
+                var key = KeyField;
                 var value = key != null ? FieldPath.Get(row, key) : row;
                 await dataManager.GetAdaptor().RemoveAsync(dataManager, value, key, null);
                 await ReadAsync();
