@@ -114,14 +114,3 @@ namespace Syncfusion.Blazor.DropDowns
         public bool ShowClearButton { get; set; }
     }
 }
-
-namespace Syncfusion.Blazor.Inputs
-{
-    /// <summary>Numeric settings as a grid column's editor parameters (NumericEditCellParams).</summary>
-    public class NumericTextBoxModel<TValue>
-    {
-        public decimal Step { get; set; }
-
-        public bool ShowSpinButton { get; set; }
-    }
-}
