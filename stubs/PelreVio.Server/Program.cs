@@ -1,6 +1,5 @@
 // Stand-in for the server: hosts the client as a Blazor Web App, signs users in with a cookie and
 // serves the Smart API from memory.
-using System.Security.Claims;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.AspNetCore.Authentication.Cookies;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -83,7 +82,7 @@ app.MapRazorComponents<App>()
 app.MapPost("/Account/Logout", async (HttpContext context, [FromForm] string? returnUrl) =>
 {
     await context.SignOutAsync(CookieAuthenticationDefaults.AuthenticationScheme);
-    return TypedResults.LocalRedirect("~/" + returnUrl?.TrimStart('/'));
+    return TypedResults.LocalRedirect("~/" + returnUrl?.TrimStart('/', '\\'));
 });
 
 app.MapSmartApi();
