@@ -108,3 +108,5 @@ static Uri OwnAddress(IServiceProvider services)
     }
     return uri.Uri;
 }
+
+public partial class Program { }

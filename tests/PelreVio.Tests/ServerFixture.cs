@@ -1,0 +1,94 @@
+using System.Net;
+using System.Security.Claims;
+using System.Text.RegularExpressions;
+using Bunit;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+using PelreVio.Client;
+using PelreVio.DTO.Fmea;
+
+namespace PelreVio.Tests;
+
+/// <summary>The server stand-in run in-process, with a client signed in as the administrator.</summary>
+public sealed class ServerFixture : IAsyncLifetime
+{
+    public const string AdminEmail = "admin@pelrevio.local";
+    public const string AdminPassword = "Admin!2345";
+
+    public WebApplicationFactory<Program> Factory { get; } = new();
+    public HttpClient Client { get; private set; } = default!;
+    public ISmartAPI Api { get; private set; } = default!;
+    public string AdminId { get; private set; } = default!;
+
+    public async Task InitializeAsync()
+    {
+        Client = Factory.CreateClient();
+        Assert.True(await SignInAsync(Client, AdminEmail, AdminPassword));
+        Api = new SmartAPI(Client);
+        AdminId = (await Api.UserAllAsync()).Single(u => u.Email == AdminEmail).Id;
+    }
+
+    /// <summary>Signs in through the Account/Login form; true when the server then lets the client call the API.</summary>
+    public static async Task<bool> SignInAsync(HttpClient client, string email, string password)
+    {
+        var form = await client.GetStringAsync("/Account/Login");
+        var fields = Regex.Matches(form, "<input type=\"hidden\" name=\"([^\"]+)\" value=\"([^\"]*)\"")
+            .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+        fields["Input.Email"] = email;
+        fields["Input.Password"] = password;
+        await client.PostAsync("/Account/Login", new FormUrlEncodedContent(fields));
+        return (await client.GetAsync("/api/MaxPermission")).IsSuccessStatusCode;
+    }
+
+    /// <summary>A new FMEA of company 1, for one test.</summary>
+    public Task<FmeaDto> NewFmeaAsync(string subject) =>
+        Api.FmeaPOSTAsync(new FmeaDto { Subject = subject, IdNumber = subject, FmeaMode = FmeaModeEnum.PFMEA, CompanyId = 1 });
+
+    public async Task DisposeAsync()
+    {
+        Client.Dispose();
+        await Factory.DisposeAsync();
+    }
+}
+
+[CollectionDefinition("server")]
+public sealed class ServerCollection : ICollectionFixture<ServerFixture>;
+
+/// <summary>
+/// A bUnit context with the services the program registers: the general services, SmartAPI over the
+/// signed-in client, the administrator as the authenticated user, JS interop in loose mode with
+/// "confirm" answered yes.
+/// </summary>
+[Collection("server")]
+public abstract class PageTest : BunitContext
+{
+    protected static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    protected PageTest(ServerFixture server)
+    {
+        Server = server;
+        Api = new SmartAPI(server.Client);
+        Services.AddSingleton(Api);
+        GeneralServices.RegisterGeneralSerivces(Services);
+        var auth = AddAuthorization();
+        auth.SetAuthorized(ServerFixture.AdminEmail);
+        auth.SetClaims(new Claim(ClaimTypes.NameIdentifier, server.AdminId));
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        JSInterop.Setup<bool>("confirm", _ => true).SetResult(true);
+    }
+
+    protected ServerFixture Server { get; }
+    protected ISmartAPI Api { get; }
+
+    /// <summary>Waits until the server holds what the check reads back.</summary>
+    protected static async Task<T> EventuallyAsync<T>(Func<Task<T>> read, Func<T, bool> done)
+    {
+        var until = DateTime.UtcNow + Wait;
+        while (true)
+        {
+            var value = await read();
+            if (done(value) || DateTime.UtcNow > until) return value;
+            await Task.Delay(100);
+        }
+    }
+}
