@@ -80,6 +80,23 @@ public abstract class PageTest : BunitContext
     protected ServerFixture Server { get; }
     protected ISmartAPI Api { get; }
 
+    /// <summary>Runs a UI step again when a render in between replaced the element it found.</summary>
+    protected static async Task ActAsync(Func<Task> step)
+    {
+        for (var attempt = 1; ; attempt++)
+        {
+            try
+            {
+                await step();
+                return;
+            }
+            catch (Bunit.Rendering.UnknownEventHandlerIdException) when (attempt < 50)
+            {
+                await Task.Delay(50);
+            }
+        }
+    }
+
     /// <summary>Waits until the server holds what the check reads back.</summary>
     protected static async Task<T> EventuallyAsync<T>(Func<Task<T>> read, Func<T, bool> done)
     {
