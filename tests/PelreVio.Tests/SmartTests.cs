@@ -17,10 +17,12 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         return cut;
     }
 
-    private static async Task RightClickAsync(IRenderedComponent<Smart> cut, Func<IElement> cell, string menuItem)
+    /// <summary>Right-click, then the item of the level's menu (level 1's menu comes first in the page, level 3's last).</summary>
+    private static async Task RightClickAsync(IRenderedComponent<Smart> cut, Func<IElement> cell, string menuItem, bool level3 = false)
     {
         await ActAsync(() => cell().MouseDownAsync(new MouseEventArgs { Button = 2 }));
-        await ActAsync(() => cut.FindAll("button.dropdown-item").First(b => b.TextContent.Trim() == menuItem).ClickAsync(new MouseEventArgs()));
+        var items = cut.FindAll("button.dropdown-item").Where(b => b.TextContent.Trim() == menuItem);
+        await ActAsync(() => (level3 ? items.Last() : items.First()).ClickAsync(new MouseEventArgs()));
     }
 
     private static async Task SubmitDialogAsync(IRenderedComponent<Smart> cut, string field, string value)
@@ -84,5 +86,129 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         Assert.Equal(2, (await EventuallyAsync(Stored, s => s.Count == 2)).Count);
         await RightClickAsync(cut, () => Line(0).QuerySelectorAll("td.sticky-col")[0], "Delete Line");
         Assert.DoesNotContain(await EventuallyAsync(Stored, s => s.Count == 1), l => l.Lvl2FailureModeId == lvl2.Lvl2FailureModeId);
+    }
+
+    /// <summary>A process with one step; with a net, a cause of the step, a mode and an effect (S 8, O 4, D 7); the process shown.</summary>
+    private async Task<(ProcessFlowItemDto Step, Lvl1FailureEffectDto Effect, Lvl2FailureModeDto Mode, Lvl3FailureCauseDto Cause)> StructureAsync(FmeaDto fmea, bool net)
+    {
+        var process = await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Assembly" });
+        var step = await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Press", ParentId = process.Id });
+        await Api.SmartViewConfigPOSTAsync(new SmartViewConfigDto { FmeaId = fmea.Id, VisibleProcessIds = net ? [process.Id] : [] });
+        if (!net) return (step, null!, null!, null!);
+        var effect = await Api.Lvl1FailureEffectPOSTAsync(new Lvl1FailureEffectDto { FmeaId = fmea.Id, Order = 1000, FunctionType = FunctionTypeEnum.EndUser, FailureEffects = "Leak", Severity = 8 });
+        var mode = await Api.Lvl2FailureModePOSTAsync(new Lvl2FailureModeDto { FmeaId = fmea.Id, Order = 1000, FailureMode = "Seal missing", ProcessIdsControlPlanRelevant = [] });
+        var cause = await Api.Lvl3FailureCausePOSTAsync(new Lvl3FailureCauseDto { FmeaId = fmea.Id, ProcessFlowItemId = step.Id, Order = 1000, FailureCauseOfTheWorkElement = "Seal not fed", OccurrenceOfTheFC = 4, DetectionOfTheFcFm = 7 });
+        return (step, effect, mode, cause);
+    }
+
+    private static async Task TypeInPlaceAsync(Func<IElement> editor, string text)
+    {
+        await ActAsync(() => editor().QuerySelector(".e-editable-overlay-icon")!.ClickAsync(new MouseEventArgs()));
+        await ActAsync(() => editor().QuerySelector("textarea")!.ChangeAsync(new ChangeEventArgs { Value = text }));
+        await ActAsync(() => editor().QuerySelector("button[title=Save]")!.ClickAsync(new MouseEventArgs()));
+    }
+
+    private static Task SpeedDialAsync(IRenderedComponent<Smart> cut, string title) => ActAsync(async () =>
+    {
+        await cut.Find(".sf-speeddial > button").ClickAsync(new MouseEventArgs());
+        await cut.Find($".sf-speeddial li[title='{title}']").ClickAsync(new MouseEventArgs());
+    });
+
+    [Fact]
+    public async Task Level_3_expands_a_process_and_saves_4m_element_function_cause_pc_o_dc_d_and_sc_and_adds_and_deletes_columns()
+    {
+        var fmea = await Server.NewFmeaAsync("Lvl3 " + Guid.NewGuid());
+        var (step, _, _, _) = await StructureAsync(fmea, net: false);
+        var cut = Open(fmea);
+        await ActAsync(() => cut.Find("td.sqs-process-column").ClickAsync(new MouseEventArgs()));
+        await SpeedDialAsync(cut, "Show PC|DC");
+        cut.WaitForAssertion(() => Assert.Equal(0, cut.FindAll(".lvl3-context-menu .e-inplaceeditor").Count % 5), Wait);
+        Assert.True((await Api.SmartViewConfigByFmeaAsync(fmea.Id)).Single().VisibleProcessIds.Count == 1);
+        // The five in-place rows (element, function, cause, PC, DC); the first column of each.
+        IElement Editor(int row)
+        {
+            var editors = cut.FindAll(".lvl3-context-menu .e-inplaceeditor");
+            return editors[row * editors.Count / 5];
+        }
+        Task<ICollection<Lvl3FailureCauseDto>> Stored() => Api.Lvl3FailureCauseByFmeaIdAsync(fmea.Id);
+
+        await ActAsync(() => cut.Find(".lvl3-context-menu select").ChangeAsync(new ChangeEventArgs { Value = "0" }));
+        await EventuallyAsync(Stored, s => s.Count == 1);
+        string[] texts = ["Operator", "Inserts the seal", "Seal not fed", "Feeder check", "Camera"];
+        for (var i = 0; i < texts.Length; i++)
+        {
+            await TypeInPlaceAsync(() => Editor(i), texts[i]);
+            await EventuallyAsync(Stored, s => s.Single().CurrentDetectionControlForFcOrFM != null || i < 4);
+        }
+        // O and D, and 4M and SC, are two rows of numbers and of drop-downs; the first column of each.
+        IElement FirstColumn(string selector, int row)
+        {
+            var all = cut.FindAll(".lvl3-context-menu " + selector);
+            return all[row * all.Count / 2];
+        }
+        await ActAsync(() => FirstColumn(".sf-numeric input", 0).ChangeAsync(new ChangeEventArgs { Value = "4" }));
+        await ActAsync(() => FirstColumn(".sf-numeric input", 1).ChangeAsync(new ChangeEventArgs { Value = "7" }));
+        await ActAsync(() => FirstColumn("select", 1).ChangeAsync(new ChangeEventArgs { Value = "0" }));
+        var cause = (await EventuallyAsync(Stored, s => s.Single().SpecialCharacteristicsProcessId != null && s.Single().DetectionOfTheFcFm == 7)).Single();
+        Assert.Equal(texts, new[] { cause.ProcessWorkElements, cause.ProcessWorkElementFunction, cause.FailureCauseOfTheWorkElement, cause.CurrentPreventionControlOfFC, cause.CurrentDetectionControlForFcOrFM });
+        Assert.Equal((step.Id, 4, true), (cause.ProcessFlowItemId, cause.OccurrenceOfTheFC, cause.ProcessWorkElementsTypeId != null));
+
+        await ActAsync(() => Editor(2).Closest("td")!.DoubleClickAsync(new MouseEventArgs()));
+        await SubmitDialogAsync(cut, "FailureCauseOfTheWorkElement", "Seal torn");
+        await EventuallyAsync(Stored, s => s.Single().FailureCauseOfTheWorkElement == "Seal torn");
+
+        await ActAsync(() => cut.Find(".lvl3-context-menu button.lvl3-add-button").ClickAsync(new MouseEventArgs()));
+        await EventuallyAsync(Stored, s => s.Count == 2);
+        await RightClickAsync(cut, () => Editor(2).Closest("td")!, "Add Column to the Left", level3: true);
+        Assert.Equal(3, (await EventuallyAsync(Stored, s => s.Count == 3)).Count);
+        await RightClickAsync(cut, () => cut.FindAll(".lvl3-context-menu .e-inplaceeditor").First(e => e.TextContent.Contains("Seal torn")).Closest("td")!, "Delete Column", level3: true);
+        Assert.DoesNotContain(await EventuallyAsync(Stored, s => s.Count == 2), c => c.Lvl3FailureCauseId == cause.Lvl3FailureCauseId);
+    }
+
+    [Fact]
+    public async Task Networks_link_effects_to_modes_and_modes_to_causes_and_a_linked_cell_shows_its_ap_colour()
+    {
+        var fmea = await Server.NewFmeaAsync("Net " + Guid.NewGuid());
+        var (_, effect, mode, cause) = await StructureAsync(fmea, net: true);
+        var cut = Open(fmea);
+        cut.WaitForElement("tr.sqs-network-tr input[type=checkbox]:not([disabled])", Wait);
+
+        await ActAsync(() => cut.Find("tr.lvl2-freeze-observation input[type=checkbox]").ChangeAsync(new ChangeEventArgs { Value = true }));
+        var link = (await EventuallyAsync(() => Api.NetworkLvl1Lvl2ByFmeaIdAsync(fmea.Id), n => n.Count == 1)).Single();
+        Assert.Equal((effect.Lvl1FailureEffectId, mode.Lvl2FailureModeId), (link.Lvl1FailureEffectId, link.Lvl2FailureModeId));
+
+        IElement CauseCell() => cut.FindAll("tr.sqs-network-tr").First(r => r.QuerySelector("input[type=checkbox]:not([disabled])") != null)
+            .QuerySelectorAll("input[type=checkbox]:not([disabled])").Last().ParentElement!;
+        Assert.Contains("unset", CauseCell().GetAttribute("style"));
+        await ActAsync(() => CauseCell().QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = true }));
+        var causeLink = (await EventuallyAsync(() => Api.NetworkLvl2Lvl3ByFmeaIdAsync(fmea.Id), n => n.Count == 1)).Single();
+        Assert.Equal((mode.Lvl2FailureModeId, cause.Lvl3FailureCauseId), (causeLink.Lvl2FailureModeId, causeLink.Lvl3FailureCauseId));
+        cut.WaitForAssertion(() => Assert.Contains("#ef0000", CauseCell().GetAttribute("style")), Wait);  // S 8, O 4, D 7: High
+
+        await ActAsync(() => CauseCell().QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = false }));
+        Assert.Empty(await EventuallyAsync(() => Api.NetworkLvl2Lvl3ByFmeaIdAsync(fmea.Id), n => n.Count == 0));
+    }
+
+    [Fact]
+    public async Task Speed_dial_hides_and_shows_the_pc_dc_lines_and_freezes_vertically_and_back()
+    {
+        var fmea = await Server.NewFmeaAsync("Dial " + Guid.NewGuid());
+        await StructureAsync(fmea, net: true);
+        var cut = Open(fmea);
+        int PcDcEditors() => cut.FindAll(".lvl3-context-menu td").Count(td => td.TextContent.Contains("Current Prevention Control"));
+
+        Assert.Equal(0, PcDcEditors());
+        await SpeedDialAsync(cut, "Show PC|DC");
+        cut.WaitForAssertion(() => Assert.Equal(1, PcDcEditors()), Wait);
+        Assert.True((await EventuallyAsync(() => Api.SmartViewConfigByFmeaAsync(fmea.Id), c => c.Single().PcDcLinesVisible)).Single().PcDcLinesVisible);
+        await SpeedDialAsync(cut, "Hide PC|DC");
+        cut.WaitForAssertion(() => Assert.Equal(0, PcDcEditors()), Wait);
+
+        await SpeedDialAsync(cut, "Freeze vertically");
+        cut.WaitForAssertion(() => Assert.Contains("sticky-mode", cut.Find(".smt-container").ClassList), Wait);
+        Assert.NotEmpty(cut.FindAll("td.lvl2-sticky-help"));
+        await SpeedDialAsync(cut, "Deactivate Freeze");
+        cut.WaitForAssertion(() => Assert.DoesNotContain("sticky-mode", cut.Find(".smt-container").ClassList), Wait);
+        JSInterop.VerifyInvoke("stickyColumnManager.cleanup");
     }
 }
