@@ -81,7 +81,7 @@ public abstract class PageTest : BunitContext
     protected ISmartAPI Api { get; }
 
     /// <summary>Runs a UI step again when a render in between replaced the element it found.</summary>
-    protected static async Task ActAsync(Func<Task> step)
+    internal static async Task ActAsync(Func<Task> step)
     {
         for (var attempt = 1; ; attempt++)
         {

@@ -211,4 +211,33 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         cut.WaitForAssertion(() => Assert.DoesNotContain("sticky-mode", cut.Find(".smt-container").ClassList), Wait);
         JSInterop.VerifyInvoke("stickyColumnManager.cleanup");
     }
+
+    [Fact]
+    public async Task Actions_of_a_cause_are_added_as_a_pair_edited_given_a_status_shown_by_the_clipboard_and_deleted()
+    {
+        var fmea = await Server.NewFmeaAsync("Actions " + Guid.NewGuid());
+        var (_, _, _, cause) = await StructureAsync(fmea, net: true);
+        var cut = Open(fmea);
+        Task<ICollection<ActionDto>> Stored() => Api.FmeaActionByFmeaIdAsync(fmea.Id);
+
+        await ActAsync(() => cut.WaitForElement("i.action-add-button", Wait).ClickAsync(new MouseEventArgs()));
+        var actions = await EventuallyAsync(Stored, s => s.Count == 2 && s.All(a => a.ConnectedActionId != null));
+        var preventive = actions.Single(a => a.Type == ActionType.Preventive);
+        Assert.Equal((cause.Lvl3FailureCauseId, actions.Single(a => a.Type == ActionType.Detection).Id), (preventive.Level3Id, preventive.ConnectedActionId));
+        cut.WaitForElement(".sf-dialog .e-grid tr.e-row", Wait);
+
+        await ActionTableTests.EditCellAsync(cut, ".sf-dialog", 0, "Preventive Action", "Feed sensor");
+        await EventuallyAsync(Stored, s => s.Any(a => a.PreventiveAction == "Feed sensor"));
+        await ActAsync(() => ActionTableTests.Cell(cut, ".sf-dialog", 0, "Status").QuerySelector("select")!.ChangeAsync(new ChangeEventArgs { Value = "4" }));
+        await EventuallyAsync(Stored, s => s.Any(a => a.Status == 1));
+        await ActAsync(() => cut.FindAll(".sf-dialog button").First(b => b.TextContent.Trim() == "OK").ClickAsync(new MouseEventArgs()));
+        cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".lvl3-context-menu i.bi-clipboard-check")), Wait);
+
+        await ActAsync(() => cut.FindAll(".lvl3-context-menu i.bi-clipboard-check")[0].ParentElement!.ClickAsync(new MouseEventArgs()));
+        await ActAsync(() => ActionTableTests.Cell(cut, ".sf-dialog", 0, "Edit").QuerySelector("button")!.ClickAsync(new MouseEventArgs()));
+        Assert.Empty(await EventuallyAsync(Stored, s => s.Count == 0));
+
+        await RightClickAsync(cut, () => cut.FindAll(".lvl3-context-menu .e-inplaceeditor").First(e => e.TextContent.Contains("Seal not fed")).Closest("td")!, "Add Action", level3: true);
+        Assert.Equal(2, (await EventuallyAsync(Stored, s => s.Count == 2)).Count);
+    }
 }
