@@ -7,7 +7,7 @@ using PelreVio.DTO.Fmea;
 
 namespace PelreVio.Tests;
 
-/// <summary>Job 16: defined actions (/fmea/{id}/actions) and all actions (/fmea/actions).</summary>
+/// <summary>Jobs 16 and 17: the action table pages (/fmea/{id}/actions, /fmea/actions) and the AIAG-VDA form.</summary>
 public class ActionTableTests(ServerFixture server) : PageTest(server)
 {
     /// <summary>The action table's cell in a row under a header.</summary>
@@ -30,13 +30,7 @@ public class ActionTableTests(ServerFixture server) : PageTest(server)
     public async Task Defined_and_all_actions_show_process_function_error_and_ap_and_are_editable()
     {
         var fmea = await Server.NewFmeaAsync("Defined " + Guid.NewGuid());
-        var process = await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Assembly" });
-        var step = await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Press", ParentId = process.Id });
-        var effect = await Api.Lvl1FailureEffectPOSTAsync(new Lvl1FailureEffectDto { FmeaId = fmea.Id, FunctionType = FunctionTypeEnum.EndUser, Severity = 8 });
-        var mode = await Api.Lvl2FailureModePOSTAsync(new Lvl2FailureModeDto { FmeaId = fmea.Id, FailureMode = "Seal missing", ProcessIdsControlPlanRelevant = [] });
-        var cause = await Api.Lvl3FailureCausePOSTAsync(new Lvl3FailureCauseDto { FmeaId = fmea.Id, ProcessFlowItemId = step.Id, FailureCauseOfTheWorkElement = "Seal not fed", OccurrenceOfTheFC = 4, DetectionOfTheFcFm = 7 });
-        await Api.NetworkLvl1Lvl2POSTAsync(new NetworkLvl1Lvl2Dto { FmeaId = fmea.Id, Lvl1FailureEffectId = effect.Lvl1FailureEffectId, Lvl2FailureModeId = mode.Lvl2FailureModeId });
-        await Api.NetworkLvl2Lvl3POSTAsync(new NetworkLvl2Lvl3Dto { FmeaId = fmea.Id, Lvl2FailureModeId = mode.Lvl2FailureModeId, Lvl3FailureCauseId = cause.Lvl3FailureCauseId });
+        var cause = await Server.LinkedChainAsync(fmea);
         var action = await Api.FmeaActionPOSTAsync(new ActionDto { FmeaId = fmea.Id, Level3Id = cause.Lvl3FailureCauseId, Type = ActionType.Preventive, PreventiveAction = "Feed sensor" });
 
         var cut = Render<ActionAnalysis>(p => p.Add(x => x.FmeaId, fmea.Id));
@@ -54,5 +48,25 @@ public class ActionTableTests(ServerFixture server) : PageTest(server)
         all.WaitForAssertion(() => Assert.Contains(all.FindAll(".e-grid tr.e-row"), r => r.TextContent.Contains("Camera") && r.TextContent.Contains(other.Subject)), Wait);
         Assert.Contains(all.FindAll(".e-grid tr.e-row"), r => r.TextContent.Contains("J. Doe") && r.TextContent.Contains(fmea.Subject));
         Assert.Equal(action.Id, (await Api.FmeaActionByFmeaIdAsync(fmea.Id)).Single().Id);
+    }
+
+    [Fact]
+    public async Task Form_shows_the_failure_chains_as_lines_under_the_step_headers()
+    {
+        var fmea = await Server.NewFmeaAsync("Form " + Guid.NewGuid());
+        var cause = await Server.LinkedChainAsync(fmea);
+        await Api.FmeaActionPOSTAsync(new ActionDto { FmeaId = fmea.Id, Level3Id = cause.Lvl3FailureCauseId, Type = ActionType.Preventive, PreventiveAction = "Feed sensor" });
+
+        var cut = Render<PelreVio.Client.Pages.FMEA.Form.Form>(p => p.Add(x => x.FmeaId, fmea.Id));
+        var line = cut.WaitForElement(".e-grid tr.e-row", Wait);
+        Assert.Single(cut.FindAll(".e-grid tr.e-row"));
+        var groups = cut.FindAll("thead tr")[0].QuerySelectorAll("th").Select(th => th.TextContent.Trim()).ToList();
+        Assert.Contains("FAILURE ANALYSIS (STEP 4)", groups);
+        var headers = cut.FindAll("thead th").Where(th => th.GetAttribute("colspan") == null).Select(th => th.TextContent.Trim()).ToList();
+        var cells = line.QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+        string At(string field) => cells[headers.IndexOf(typeof(PelreVio.Translations.GlobalTranslations).GetProperty(field)!.GetValue(null) as string ?? "")];
+        Assert.Equal(["Assembly", "Press", "Leak", "8", "Seal missing", "Seal not fed", "4", "7", "High", "Feed sensor"],
+            new[] { "Form_Step2_MainSubject", "Form_Step2_ProcessStep", "Form_Step4_FailureEffects", "Form_Step4_Significance", "Form_Step4_FailureModeProcessStep",
+                "Form_Step4_ErrorCauseWorkElement", "Form_Step5_Occurrence", "Form_Step5_Detection", "Form_Step5_ApValue", "Form_Step6_PreventionAction" }.Select(At));
     }
 }

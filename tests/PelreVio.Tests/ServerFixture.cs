@@ -44,6 +44,22 @@ public sealed class ServerFixture : IAsyncLifetime
     public Task<FmeaDto> NewFmeaAsync(string subject) =>
         Api.FmeaPOSTAsync(new FmeaDto { Subject = subject, IdNumber = subject, FmeaMode = FmeaModeEnum.PFMEA, CompanyId = 1 });
 
+    /// <summary>
+    /// A process with a step, and a failure chain on it: effect (S 8) linked to mode linked to the
+    /// step's cause (O 4, D 7), AP High.
+    /// </summary>
+    public async Task<Lvl3FailureCauseDto> LinkedChainAsync(FmeaDto fmea)
+    {
+        var process = await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Assembly" });
+        var step = await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Press", ParentId = process.Id });
+        var effect = await Api.Lvl1FailureEffectPOSTAsync(new Lvl1FailureEffectDto { FmeaId = fmea.Id, FunctionType = FunctionTypeEnum.EndUser, FailureEffects = "Leak", Severity = 8 });
+        var mode = await Api.Lvl2FailureModePOSTAsync(new Lvl2FailureModeDto { FmeaId = fmea.Id, FailureMode = "Seal missing", ProcessIdsControlPlanRelevant = [] });
+        var cause = await Api.Lvl3FailureCausePOSTAsync(new Lvl3FailureCauseDto { FmeaId = fmea.Id, ProcessFlowItemId = step.Id, FailureCauseOfTheWorkElement = "Seal not fed", OccurrenceOfTheFC = 4, DetectionOfTheFcFm = 7 });
+        await Api.NetworkLvl1Lvl2POSTAsync(new NetworkLvl1Lvl2Dto { FmeaId = fmea.Id, Lvl1FailureEffectId = effect.Lvl1FailureEffectId, Lvl2FailureModeId = mode.Lvl2FailureModeId });
+        await Api.NetworkLvl2Lvl3POSTAsync(new NetworkLvl2Lvl3Dto { FmeaId = fmea.Id, Lvl2FailureModeId = mode.Lvl2FailureModeId, Lvl3FailureCauseId = cause.Lvl3FailureCauseId });
+        return cause;
+    }
+
     public async Task DisposeAsync()
     {
         Client.Dispose();
