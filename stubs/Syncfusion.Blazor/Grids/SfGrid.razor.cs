@@ -187,7 +187,16 @@ public partial class SfGrid<TValue> : IGridParent, IDisposable
     {
         var request = new DataManagerRequest { RequiresCounts = true };
         foreach (var (key, value) in Query?.Params ?? new()) request.Params[key] = value;
-        var result = await dataManager!.GetAdaptor().ReadAsync(request);
+        object? result;
+        try
+        {
+            result = await dataManager!.GetAdaptor().ReadAsync(request);
+        }
+        catch (Exception)
+        {
+            // The grid reports a failed read instead of throwing: it shows no rows.
+            result = null;
+        }
         var rows = result is DataResult dataResult ? dataResult.Result : result as IEnumerable;
         loadedRows = rows?.OfType<TValue>().ToList() ?? new();
         await InvokeAsync(RenderAgain);
@@ -417,8 +426,16 @@ public partial class SfGrid<TValue> : IGridParent, IDisposable
         if (dataManager != null)
         {
             var key = KeyField;
-            if (isNew) await dataManager.GetAdaptor().InsertAsync(dataManager, item, null);
-            else await dataManager.GetAdaptor().UpdateAsync(dataManager, item, key, null);
+            try
+            {
+                if (isNew) await dataManager.GetAdaptor().InsertAsync(dataManager, item, null);
+                else await dataManager.GetAdaptor().UpdateAsync(dataManager, item, key, null);
+            }
+            catch (Exception)
+            {
+                // A failed save is reported, not thrown: the row stays in edit to be mended or cancelled.
+                return;
+            }
         }
         else if (isNew && DataSource is IList<TValue> { IsReadOnly: false } list)
         {

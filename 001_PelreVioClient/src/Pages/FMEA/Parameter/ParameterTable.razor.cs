@@ -115,6 +115,8 @@ namespace PelreVio.Client.Pages.FMEA.Parameter
                     {
                         editor.OpenComponent<SfDropDownList<string, string>>(40);
                         editor.AddComponentParameter(41, "DataSource", (IEnumerable<string>)VisibilityOptions);
+                        editor.AddComponentParameter(43, "Value", ((ParameterLinkDto)context).Parameter?.Visibility.ToString());
+                        editor.AddComponentParameter(44, "ValueChanged", EventCallback.Factory.Create<string>(this, value => (((ParameterLinkDto)context).Parameter ??= new ParameterDto()).Visibility = Enum.Parse<ParameterVisiblityEnum>(value)));
                         editor.CloseComponent();
                     }));
                     columns.CloseComponent();
