@@ -2,7 +2,9 @@ using System.Net;
 using System.Security.Claims;
 using System.Text.RegularExpressions;
 using Bunit;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using PelreVio.Client;
 using PelreVio.DTO.Fmea;
@@ -15,7 +17,21 @@ public sealed class ServerFixture : IAsyncLifetime
     public const string AdminEmail = "admin@pelrevio.local";
     public const string AdminPassword = "Admin!2345";
 
-    public WebApplicationFactory<Program> Factory { get; } = new();
+    public ServerFixture()
+    {
+        // Pages the server renders itself (the sign-in page, the redirect target) call the server's
+        // own /api with the request's cookie; in-process that address is the test server's handler.
+        Factory = new WebApplicationFactory<Program>().WithWebHostBuilder(host => host.ConfigureTestServices(services =>
+            services.AddScoped<ISmartAPI>(scope =>
+            {
+                var client = new HttpClient(Factory!.Server.CreateHandler()) { BaseAddress = Factory.Server.BaseAddress };
+                var cookie = scope.GetRequiredService<IHttpContextAccessor>().HttpContext?.Request.Headers.Cookie.ToString();
+                if (!string.IsNullOrEmpty(cookie)) client.DefaultRequestHeaders.Add("Cookie", cookie);
+                return new SmartAPI(client);
+            })));
+    }
+
+    public WebApplicationFactory<Program> Factory { get; }
     public HttpClient Client { get; private set; } = default!;
     public ISmartAPI Api { get; private set; } = default!;
     public string AdminId { get; private set; } = default!;
@@ -31,13 +47,21 @@ public sealed class ServerFixture : IAsyncLifetime
     /// <summary>Signs in through the Account/Login form; true when the server then lets the client call the API.</summary>
     public static async Task<bool> SignInAsync(HttpClient client, string email, string password)
     {
+        await PostFormAsync(client, "/Account/Login", new() { ["Input.Email"] = email, ["Input.Password"] = password });
+        return await CanCallApiAsync(client);
+    }
+
+    public static async Task<bool> CanCallApiAsync(HttpClient client) => (await client.GetAsync("/api/MaxPermission")).IsSuccessStatusCode;
+
+    /// <summary>Posts the given fields with the hidden fields (antiforgery token) of the login page; returns the answer page.</summary>
+    public static async Task<string> PostFormAsync(HttpClient client, string path, Dictionary<string, string> fields)
+    {
         var form = await client.GetStringAsync("/Account/Login");
-        var fields = Regex.Matches(form, "<input type=\"hidden\" name=\"([^\"]+)\" value=\"([^\"]*)\"")
-            .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
-        fields["Input.Email"] = email;
-        fields["Input.Password"] = password;
-        await client.PostAsync("/Account/Login", new FormUrlEncodedContent(fields));
-        return (await client.GetAsync("/api/MaxPermission")).IsSuccessStatusCode;
+        foreach (Match hidden in Regex.Matches(form, "<input type=\"hidden\" name=\"([^\"]+)\" value=\"([^\"]*)\""))
+        {
+            fields.TryAdd(hidden.Groups[1].Value, WebUtility.HtmlDecode(hidden.Groups[2].Value));
+        }
+        return await (await client.PostAsync(path, new FormUrlEncodedContent(fields))).Content.ReadAsStringAsync();
     }
 
     /// <summary>A new FMEA of company 1, for one test.</summary>
@@ -84,13 +108,19 @@ public abstract class PageTest : BunitContext
     {
         Server = server;
         Api = new SmartAPI(server.Client);
-        Services.AddSingleton(Api);
-        GeneralServices.RegisterGeneralSerivces(Services);
-        var auth = AddAuthorization();
-        auth.SetAuthorized(ServerFixture.AdminEmail);
-        auth.SetClaims(new Claim(ClaimTypes.NameIdentifier, server.AdminId));
-        JSInterop.Mode = JSRuntimeMode.Loose;
-        JSInterop.Setup<bool>("confirm", _ => true).SetResult(true);
+        Configure(this, Api, server.AdminId, ServerFixture.AdminEmail);
+    }
+
+    /// <summary>The services of the program for a user signed in on the client under the api.</summary>
+    protected static void Configure(BunitContext context, ISmartAPI api, string userId, string email)
+    {
+        context.Services.AddSingleton(api);
+        GeneralServices.RegisterGeneralSerivces(context.Services);
+        var auth = context.AddAuthorization();
+        auth.SetAuthorized(email);
+        auth.SetClaims(new Claim(ClaimTypes.NameIdentifier, userId));
+        context.JSInterop.Mode = JSRuntimeMode.Loose;
+        context.JSInterop.Setup<bool>("confirm", _ => true).SetResult(true);
     }
 
     protected ServerFixture Server { get; }
