@@ -10,22 +10,6 @@ namespace PelreVio.Tests;
 /// <summary>Jobs 16 and 17: the action table pages (/fmea/{id}/actions, /fmea/actions) and the AIAG-VDA form.</summary>
 public class ActionTableTests(ServerFixture server) : PageTest(server)
 {
-    /// <summary>The action table's cell in a row under a header.</summary>
-    internal static IElement Cell<T>(IRenderedComponent<T> cut, string scope, int row, string header) where T : IComponent
-    {
-        var grid = cut.Find((scope + " .e-grid").Trim());
-        var headers = grid.QuerySelectorAll("thead th").Select(th => th.TextContent.Trim()).ToList();
-        return grid.QuerySelectorAll("tbody tr.e-row")[row].QuerySelectorAll("td")[headers.IndexOf(header)];
-    }
-
-    /// <summary>Batch edit of one cell: double-click, type, leave the cell.</summary>
-    internal static async Task EditCellAsync<T>(IRenderedComponent<T> cut, string scope, int row, string header, string text) where T : IComponent
-    {
-        await PageTest.ActAsync(() => Cell(cut, scope, row, header).DoubleClickAsync(new MouseEventArgs()));
-        await PageTest.ActAsync(() => Cell(cut, scope, row, header).QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = text }));
-        await PageTest.ActAsync(() => Cell(cut, scope, row, header).FocusOutAsync(new FocusEventArgs()));
-    }
-
     [Fact]
     public async Task Defined_and_all_actions_show_process_function_error_and_ap_and_are_editable()
     {
@@ -36,10 +20,10 @@ public class ActionTableTests(ServerFixture server) : PageTest(server)
         var cut = Render<ActionAnalysis>(p => p.Add(x => x.FmeaId, fmea.Id));
         cut.WaitForElement(".e-grid tr.e-row", Wait);
         Assert.Equal(["Assembly", "Press", "Seal not fed", "High"],
-            new[] { "Process Step", "Function", "Error", "AP Before Actions" }.Select(h => Cell(cut, "", 0, h).TextContent.Trim()));
+            new[] { "Process Step", "Function", "Error", "AP Before Actions" }.Select(h => ActionCell(cut, "", 0, h).TextContent.Trim()));
         Assert.Single(cut.FindAll(".e-grid tr.e-row"));
 
-        await EditCellAsync(cut, "", 0, "Responsible Person", "J. Doe");
+        await EditActionCellAsync(cut, "", 0, "Responsible Person", "J. Doe");
         Assert.Equal("J. Doe", (await EventuallyAsync(() => Api.FmeaActionByFmeaIdAsync(fmea.Id), s => s.Single().ResponsiblePerson != null)).Single().ResponsiblePerson);
 
         var other = await Server.NewFmeaAsync("Other " + Guid.NewGuid());

@@ -28,26 +28,27 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
     /// The batch-edit round of one master-data grid: the "+" adds a row and opens its first cell, the
     /// typed text is saved; an emptied required cell is refused; Delete (confirmed) removes the row.
     /// </summary>
-    private static async Task AddEditRefuseEmptyAndDeleteAsync(IRenderedComponent<MasterDataPage> cut, string gridId, Func<Task<List<string?>>> stored, bool required = true)
+    private async Task AddEditRefuseEmptyAndDeleteAsync(IRenderedComponent<MasterDataPage> cut, string gridId, Func<Task<List<string?>>> stored, bool required = true)
     {
         var text = "Text " + Guid.NewGuid().ToString()[..8];
         IElement Editor() => cut.Find($"#{gridId} td.e-rowcell input");
-        await cut.WaitForElement($"#{gridId} + .sf-fab-wrap button", Wait).ClickAsync(new MouseEventArgs());
-        await Editor().ChangeAsync(new ChangeEventArgs { Value = text });
-        await Editor().Closest("td")!.FocusOutAsync(new FocusEventArgs());
+        cut.WaitForElement($"#{gridId} + .sf-fab-wrap button", Wait);
+        await ActAsync(() => cut.Find($"#{gridId} + .sf-fab-wrap button").ClickAsync(new MouseEventArgs()));
+        await ActAsync(() => Editor().ChangeAsync(new ChangeEventArgs { Value = text }));
+        await ActAsync(() => Editor().Closest("td")!.FocusOutAsync(new FocusEventArgs()));
         Assert.Equal([text], await EventuallyAsync(stored, s => s.SequenceEqual([text])));
 
         cut.WaitForAssertion(() => Assert.Empty(cut.FindAll($"#{gridId} td.e-rowcell input")), Wait);
         if (required)
         {
-            await cut.FindAll($"#{gridId} td.e-rowcell").First(td => td.TextContent.Trim() == text).DoubleClickAsync(new MouseEventArgs());
-            await Editor().ChangeAsync(new ChangeEventArgs { Value = "" });
-            await Editor().Closest("td")!.FocusOutAsync(new FocusEventArgs());
+            await ActAsync(() => cut.FindAll($"#{gridId} td.e-rowcell").First(td => td.TextContent.Trim() == text).DoubleClickAsync(new MouseEventArgs()));
+            await ActAsync(() => Editor().ChangeAsync(new ChangeEventArgs { Value = "" }));
+            await ActAsync(() => Editor().Closest("td")!.FocusOutAsync(new FocusEventArgs()));
             Assert.Contains("This field is required.", cut.Find($"#{gridId}").TextContent);
-            await Editor().KeyDownAsync(new KeyboardEventArgs { Key = "Escape" });
+            await ActAsync(() => Editor().KeyDownAsync(new KeyboardEventArgs { Key = "Escape" }));
         }
 
-        await cut.Find($"#{gridId} button[title=Delete]").ClickAsync(new MouseEventArgs());
+        await ActAsync(() => cut.Find($"#{gridId} button[title=Delete]").ClickAsync(new MouseEventArgs()));
         Assert.Empty(await EventuallyAsync(stored, s => s.Count == 0));
     }
 

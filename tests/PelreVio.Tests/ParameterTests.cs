@@ -14,12 +14,13 @@ public class ParameterTests(ServerFixture server) : PageTest(server)
     {
         var fmea = await Server.NewFmeaAsync("Parameter " + Guid.NewGuid());
         var cut = Render<ParameterPage>(p => p.Add(x => x.FmeaId, fmea.Id));
-        Task PickAsync(string type) => ActAsync(() => cut.WaitForElement("li.list-group-item", Wait).ParentElement!.Children.Single(li => li.TextContent.Trim() == type).ClickAsync(new MouseEventArgs()));
+        Task PickAsync(string type) => ActAsync(() => cut.Find("li.list-group-item").ParentElement!.Children.Single(li => li.TextContent.Trim() == type).ClickAsync(new MouseEventArgs()));
         Task ToolbarAsync(string name) => ActAsync(() => cut.FindAll(".e-toolbar button").Single(b => b.TextContent.Trim() == name).ClickAsync(new MouseEventArgs()));
         Task RowAsync(string text) => ActAsync(() => cut.FindAll("tr.e-row td.e-rowcell").First(td => td.TextContent.Trim() == text).ClickAsync(new MouseEventArgs()));
         Task TypeAsync(string text) => ActAsync(() => cut.Find("tr.e-editedrow input[type=text], .modal-body input[type=text]").ChangeAsync(new ChangeEventArgs { Value = text }));
         async Task<List<string?>> Stored() => (await Api.ParameterLinkAllAsync(ParameterTypeEnum.Specification, fmea.FmeaMode, fmea.Id, fmea.CompanyId)).Select(l => l.Parameter.Value).ToList();
 
+        cut.WaitForElement(".e-grid .e-toolbar", Wait);
         await PickAsync("Team");
         cut.WaitForAssertion(() => Assert.Contains("Production", cut.Find(".e-grid").TextContent), Wait);
         Assert.True(cut.FindAll(".e-toolbar button").Where(b => b.TextContent.Trim() is "Add" or "Edit" or "Delete").All(b => b.HasAttribute("disabled")));

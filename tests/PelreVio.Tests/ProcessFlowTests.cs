@@ -20,27 +20,27 @@ public class ProcessFlowTests(ServerFixture server) : PageTest(server)
         IElement Row(int index) => cut.FindAll("tbody tr")[index];
         async Task RightClickAsync(IElement cell, string menuItem)
         {
-            await cell.MouseDownAsync(new MouseEventArgs { Button = 2 });
-            await cut.FindAll("button.dropdown-item").Single(b => b.TextContent.Contains(menuItem)).ClickAsync(new MouseEventArgs());
+            await ActAsync(() => cell.MouseDownAsync(new MouseEventArgs { Button = 2 }));
+            await ActAsync(() => cut.FindAll("button.dropdown-item").Single(b => b.TextContent.Contains(menuItem)).ClickAsync(new MouseEventArgs()));
         }
 
-        await Row(0).QuerySelector("select")!.ChangeAsync(new ChangeEventArgs { Value = "0" });
-        await Row(0).QuerySelectorAll("td")[3].QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = "Turning" });
+        await ActAsync(() => Row(0).QuerySelector("select")!.ChangeAsync(new ChangeEventArgs { Value = "0" }));
+        await ActAsync(() => Row(0).QuerySelectorAll("td")[3].QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = "Turning" }));
         var process = (await EventuallyAsync(Stored, s => s.Any(p => p.ProcessName == "Turning"))).Single(p => p.ProcessName == "Turning");
         Assert.NotNull(process.ProcessTypeParameterId);
 
-        await Row(0).QuerySelectorAll("td")[4].QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = "Clamp" });
+        await ActAsync(() => Row(0).QuerySelectorAll("td")[4].QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = "Clamp" }));
         await EventuallyAsync(Stored, s => s.Any(p => p.ParentId == process.Id && p.ProcessName == "Clamp"));
-        await RightClickAsync(cut.FindAll("td.pf-cu-singleStep")[0], "Add Single Step to the right");
+        await ActAsync(() => RightClickAsync(cut.FindAll("td.pf-cu-singleStep")[0], "Add Single Step to the right"));
         Assert.Equal(2, (await EventuallyAsync(Stored, s => s.Count(p => p.ParentId == process.Id) == 2)).Count(p => p.ParentId == process.Id));
-        await RightClickAsync(Row(0).QuerySelector("td")!, "Add Process below");
+        await ActAsync(() => RightClickAsync(Row(0).QuerySelector("td")!, "Add Process below"));
         Assert.Equal(2, (await EventuallyAsync(Stored, s => s.Count(p => p.ParentId == null) == 2)).Count(p => p.ParentId == null));
 
-        await RightClickAsync(cut.FindAll("td.pf-cu-singleStep")[0], "Delete Single Step");
-        await cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").ClickAsync(new MouseEventArgs());
+        await ActAsync(() => RightClickAsync(cut.FindAll("td.pf-cu-singleStep")[0], "Delete Single Step"));
+        await ActAsync(() => cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").ClickAsync(new MouseEventArgs()));
         Assert.DoesNotContain(await EventuallyAsync(Stored, s => s.All(p => p.ProcessName != "Clamp")), p => p.ProcessName == "Clamp");
-        await RightClickAsync(Row(0).QuerySelector("td")!, "Delete Process line");
-        await cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").ClickAsync(new MouseEventArgs());
+        await ActAsync(() => RightClickAsync(Row(0).QuerySelector("td")!, "Delete Process line"));
+        await ActAsync(() => cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").ClickAsync(new MouseEventArgs()));
         Assert.DoesNotContain(await EventuallyAsync(Stored, s => s.All(p => p.ProcessName != "Turning")), p => p.ProcessName == "Turning");
     }
 }

@@ -17,8 +17,8 @@ public class RoleTests(ServerFixture server) : PageTest(server)
     {
         var name = "Role " + Guid.NewGuid();
         var create = Render<RoleCreate>();
-        await create.Find("form input").ChangeAsync(new ChangeEventArgs { Value = name });
-        await create.Find("form").SubmitAsync();
+        await ActAsync(() => create.Find("form input").ChangeAsync(new ChangeEventArgs { Value = name }));
+        await ActAsync(() => create.Find("form").SubmitAsync());
         var role = (await EventuallyAsync(Api.RoleAllAsync, all => all.Any(r => r.Ident == name))).Single(r => r.Ident == name);
 
         var index = Render<RoleIndex>();
@@ -32,12 +32,12 @@ public class RoleTests(ServerFixture server) : PageTest(server)
         IElement Row(PermissionDto permission) => edit.FindAll(".e-treegrid tbody tr").Single(r => r.QuerySelector("td")!.TextContent.Trim() == permission.Ident);
         edit.WaitForAssertion(() => Row(leaf), Wait);
 
-        await edit.Find("input.form-control").ChangeAsync(new ChangeEventArgs { Value = name + " renamed" });
+        await ActAsync(() => edit.Find("input.form-control").ChangeAsync(new ChangeEventArgs { Value = name + " renamed" }));
         Assert.Equal(name + " renamed", (await EventuallyAsync(() => Api.RoleGETAsync(role.RoleId), r => r.Ident.EndsWith("renamed"))).Ident);
 
         for (var i = 0; i < 4; i++)
         {
-            await Row(leaf).QuerySelectorAll("input[type=checkbox]")[i].ChangeAsync(new ChangeEventArgs { Value = true });
+            await ActAsync(() => Row(leaf).QuerySelectorAll("input[type=checkbox]")[i].ChangeAsync(new ChangeEventArgs { Value = true }));
         }
         var all = PermissionLevelEnum.Read | PermissionLevelEnum.Write | PermissionLevelEnum.GrantRead | PermissionLevelEnum.GrantWrite;
         async Task<PermissionLevelEnum> StoredLevel() =>
@@ -45,7 +45,7 @@ public class RoleTests(ServerFixture server) : PageTest(server)
         Assert.Equal(all, await EventuallyAsync(StoredLevel, level => level == all));
         Assert.Equal(["1", "1", "1", "1"], Row(category).QuerySelectorAll(".badge").Select(b => b.TextContent.Trim()));
 
-        await Row(leaf).QuerySelectorAll("input[type=checkbox]")[0].ChangeAsync(new ChangeEventArgs { Value = false });
+        await ActAsync(() => Row(leaf).QuerySelectorAll("input[type=checkbox]")[0].ChangeAsync(new ChangeEventArgs { Value = false }));
         Assert.Equal(all & ~PermissionLevelEnum.Read, await EventuallyAsync(StoredLevel, level => level != all));
         Assert.Equal("0", Row(category).QuerySelector(".badge")!.TextContent.Trim());
     }

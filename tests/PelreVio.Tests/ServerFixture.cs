@@ -126,21 +126,26 @@ public abstract class PageTest : BunitContext
     protected ServerFixture Server { get; }
     protected ISmartAPI Api { get; }
 
-    /// <summary>Runs a UI step again when a render in between replaced the element it found.</summary>
-    internal static async Task ActAsync(Func<Task> step)
+    /// <summary>
+    /// Finds and triggers on the renderer's dispatcher, so no render (after an HTTP answer) can
+    /// replace the found element before its event is raised.
+    /// </summary>
+    protected Task ActAsync(Func<Task> step) => Renderer.Dispatcher.InvokeAsync(step);
+
+    /// <summary>The action table's cell in a row under a header.</summary>
+    protected static AngleSharp.Dom.IElement ActionCell<T>(IRenderedComponent<T> cut, string scope, int row, string header) where T : Microsoft.AspNetCore.Components.IComponent
     {
-        for (var attempt = 1; ; attempt++)
-        {
-            try
-            {
-                await step();
-                return;
-            }
-            catch (Bunit.Rendering.UnknownEventHandlerIdException) when (attempt < 50)
-            {
-                await Task.Delay(50);
-            }
-        }
+        var grid = cut.Find((scope + " .e-grid").Trim());
+        var headers = grid.QuerySelectorAll("thead th").Select(th => th.TextContent.Trim()).ToList();
+        return grid.QuerySelectorAll("tbody tr.e-row")[row].QuerySelectorAll("td")[headers.IndexOf(header)];
+    }
+
+    /// <summary>Batch edit of one action-table cell: double-click, type, leave the cell.</summary>
+    protected async Task EditActionCellAsync<T>(IRenderedComponent<T> cut, string scope, int row, string header, string text) where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        await ActAsync(() => ActionCell(cut, scope, row, header).DoubleClickAsync(new Microsoft.AspNetCore.Components.Web.MouseEventArgs()));
+        await ActAsync(() => ActionCell(cut, scope, row, header).QuerySelector("input")!.ChangeAsync(new Microsoft.AspNetCore.Components.ChangeEventArgs { Value = text }));
+        await ActAsync(() => ActionCell(cut, scope, row, header).FocusOutAsync(new Microsoft.AspNetCore.Components.Web.FocusEventArgs()));
     }
 
     /// <summary>Waits until the server holds what the check reads back.</summary>

@@ -18,14 +18,14 @@ public class SmartTests(ServerFixture server) : PageTest(server)
     }
 
     /// <summary>Right-click, then the item of the level's menu (level 1's menu comes first in the page, level 3's last).</summary>
-    private static async Task RightClickAsync(IRenderedComponent<Smart> cut, Func<IElement> cell, string menuItem, bool level3 = false)
+    private async Task RightClickAsync(IRenderedComponent<Smart> cut, Func<IElement> cell, string menuItem, bool level3 = false)
     {
         await ActAsync(() => cell().MouseDownAsync(new MouseEventArgs { Button = 2 }));
         var items = cut.FindAll("button.dropdown-item").Where(b => b.TextContent.Trim() == menuItem);
         await ActAsync(() => (level3 ? items.Last() : items.First()).ClickAsync(new MouseEventArgs()));
     }
 
-    private static async Task SubmitDialogAsync(IRenderedComponent<Smart> cut, string field, string value)
+    private async Task SubmitDialogAsync(IRenderedComponent<Smart> cut, string field, string value)
     {
         await ActAsync(() => cut.Find($".sf-dialog [id$=_{field}]").ChangeAsync(new ChangeEventArgs { Value = value }));
         await ActAsync(() => cut.Find(".sf-dialog form").SubmitAsync());
@@ -101,17 +101,17 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         return (step, effect, mode, cause);
     }
 
-    private static async Task TypeInPlaceAsync(Func<IElement> editor, string text)
+    private async Task TypeInPlaceAsync(Func<IElement> editor, string text)
     {
         await ActAsync(() => editor().QuerySelector(".e-editable-overlay-icon")!.ClickAsync(new MouseEventArgs()));
         await ActAsync(() => editor().QuerySelector("textarea")!.ChangeAsync(new ChangeEventArgs { Value = text }));
         await ActAsync(() => editor().QuerySelector("button[title=Save]")!.ClickAsync(new MouseEventArgs()));
     }
 
-    private static Task SpeedDialAsync(IRenderedComponent<Smart> cut, string title) => ActAsync(async () =>
+    private Task SpeedDialAsync(IRenderedComponent<Smart> cut, string title) => ActAsync(async () =>
     {
-        await cut.Find(".sf-speeddial > button").ClickAsync(new MouseEventArgs());
-        await cut.Find($".sf-speeddial li[title='{title}']").ClickAsync(new MouseEventArgs());
+        await ActAsync(() => cut.Find(".sf-speeddial > button").ClickAsync(new MouseEventArgs()));
+        await ActAsync(() => cut.Find($".sf-speeddial li[title='{title}']").ClickAsync(new MouseEventArgs()));
     });
 
     [Fact]
@@ -220,21 +220,22 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         var cut = Open(fmea);
         Task<ICollection<ActionDto>> Stored() => Api.FmeaActionByFmeaIdAsync(fmea.Id);
 
-        await ActAsync(() => cut.WaitForElement("i.action-add-button", Wait).ClickAsync(new MouseEventArgs()));
+        cut.WaitForElement("i.action-add-button", Wait);
+        await ActAsync(() => cut.Find("i.action-add-button").ClickAsync(new MouseEventArgs()));
         var actions = await EventuallyAsync(Stored, s => s.Count == 2 && s.All(a => a.ConnectedActionId != null));
         var preventive = actions.Single(a => a.Type == ActionType.Preventive);
         Assert.Equal((cause.Lvl3FailureCauseId, actions.Single(a => a.Type == ActionType.Detection).Id), (preventive.Level3Id, preventive.ConnectedActionId));
         cut.WaitForElement(".sf-dialog .e-grid tr.e-row", Wait);
 
-        await ActionTableTests.EditCellAsync(cut, ".sf-dialog", 0, "Preventive Action", "Feed sensor");
+        await EditActionCellAsync(cut, ".sf-dialog", 0, "Preventive Action", "Feed sensor");
         await EventuallyAsync(Stored, s => s.Any(a => a.PreventiveAction == "Feed sensor"));
-        await ActAsync(() => ActionTableTests.Cell(cut, ".sf-dialog", 0, "Status").QuerySelector("select")!.ChangeAsync(new ChangeEventArgs { Value = "4" }));
+        await ActAsync(() => ActionCell(cut, ".sf-dialog", 0, "Status").QuerySelector("select")!.ChangeAsync(new ChangeEventArgs { Value = "4" }));
         await EventuallyAsync(Stored, s => s.Any(a => a.Status == 1));
         await ActAsync(() => cut.FindAll(".sf-dialog button").First(b => b.TextContent.Trim() == "OK").ClickAsync(new MouseEventArgs()));
         cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".lvl3-context-menu i.bi-clipboard-check")), Wait);
 
         await ActAsync(() => cut.FindAll(".lvl3-context-menu i.bi-clipboard-check")[0].ParentElement!.ClickAsync(new MouseEventArgs()));
-        await ActAsync(() => ActionTableTests.Cell(cut, ".sf-dialog", 0, "Edit").QuerySelector("button")!.ClickAsync(new MouseEventArgs()));
+        await ActAsync(() => ActionCell(cut, ".sf-dialog", 0, "Edit").QuerySelector("button")!.ClickAsync(new MouseEventArgs()));
         Assert.Empty(await EventuallyAsync(Stored, s => s.Count == 0));
 
         await RightClickAsync(cut, () => cut.FindAll(".lvl3-context-menu .e-inplaceeditor").First(e => e.TextContent.Contains("Seal not fed")).Closest("td")!, "Add Action", level3: true);

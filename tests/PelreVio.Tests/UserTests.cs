@@ -19,10 +19,10 @@ public class UserTests(ServerFixture server) : PageTest(server)
     {
         var email = $"user-{Guid.NewGuid():N}@pelrevio.local";
         var create = Render<UserCreate>();
-        await create.Find("form input:not([id])").ChangeAsync(new ChangeEventArgs { Value = email });
-        await create.Find("#PW1").ChangeAsync(new ChangeEventArgs { Value = "First!2345x" });
-        await create.Find("#PW2").ChangeAsync(new ChangeEventArgs { Value = "Other!2345x" });
-        await create.Find("form").SubmitAsync();
+        await ActAsync(() => create.Find("form input:not([id])").ChangeAsync(new ChangeEventArgs { Value = email }));
+        await ActAsync(() => create.Find("#PW1").ChangeAsync(new ChangeEventArgs { Value = "First!2345x" }));
+        await ActAsync(() => create.Find("#PW2").ChangeAsync(new ChangeEventArgs { Value = "Other!2345x" }));
+        await ActAsync(() => create.Find("form").SubmitAsync());
         Assert.Contains("Passwords do not match.", create.Markup);
         Assert.DoesNotContain(await Api.UserAllAsync(), u => u.Email == email);
 
@@ -33,26 +33,26 @@ public class UserTests(ServerFixture server) : PageTest(server)
         await ClickAsync(create, "Generate Random Password");
         var password = create.Find("#PW1").GetAttribute("value")!;
         Assert.Equal(password, create.Find("#PW2").GetAttribute("value"));
-        await create.Find("form").SubmitAsync();
+        await ActAsync(() => create.Find("form").SubmitAsync());
         var user = (await EventuallyAsync(Api.UserAllAsync, all => all.Any(u => u.Email == email))).Single(u => u.Email == email);
         Assert.True(await ServerFixture.SignInAsync(Server.Factory.CreateClient(), email, password));
 
         var edit = Render<UserEdit>(p => p.Add(x => x.UserId, user.Id));
         edit.WaitForAssertion(() => Assert.Equal(email, edit.Find("#ApplicationUserForm_Email").GetAttribute("value")), Wait);
         var newEmail = "renamed-" + email;
-        await edit.Find("#ApplicationUserForm_Email").ChangeAsync(new ChangeEventArgs { Value = newEmail });
-        await edit.Find("#ApplicationUserForm_ValidityTo").ChangeAsync(new ChangeEventArgs { Value = "2031-12-31" });
+        await ActAsync(() => edit.Find("#ApplicationUserForm_Email").ChangeAsync(new ChangeEventArgs { Value = newEmail }));
+        await ActAsync(() => edit.Find("#ApplicationUserForm_ValidityTo").ChangeAsync(new ChangeEventArgs { Value = "2031-12-31" }));
         var stored = await EventuallyAsync(() => Api.UserGETAsync(user.Id), u => u.ValidityTo != null);
         Assert.Equal((newEmail, new DateTime(2031, 12, 31)), (stored.Email, stored.ValidityTo?.Date));
 
-        await edit.Find("#PWC1").ChangeAsync(new ChangeEventArgs { Value = "Changed!2345" });
-        await edit.Find("#PWC2").ChangeAsync(new ChangeEventArgs { Value = "Changed!2345" });
-        await edit.Find("#UserChangePassword").SubmitAsync();
+        await ActAsync(() => edit.Find("#PWC1").ChangeAsync(new ChangeEventArgs { Value = "Changed!2345" }));
+        await ActAsync(() => edit.Find("#PWC2").ChangeAsync(new ChangeEventArgs { Value = "Changed!2345" }));
+        await ActAsync(() => edit.Find("#UserChangePassword").SubmitAsync());
         Assert.True(await ServerFixture.SignInAsync(Server.Factory.CreateClient(), newEmail, "Changed!2345"));
 
         var index = Render<UserIndex>();
         index.WaitForAssertion(() => Assert.Contains(newEmail, index.Markup), Wait);
-        await index.FindAll("tr.e-row").Single(r => r.TextContent.Contains(newEmail)).QuerySelector("button[title=Delete]")!.ClickAsync(new MouseEventArgs());
+        await ActAsync(() => index.FindAll("tr.e-row").Single(r => r.TextContent.Contains(newEmail)).QuerySelector("button[title=Delete]")!.ClickAsync(new MouseEventArgs()));
         Assert.DoesNotContain(await EventuallyAsync(Api.UserAllAsync, all => all.All(u => u.Id != user.Id)), u => u.Id == user.Id);
         index.WaitForAssertion(() => Assert.DoesNotContain(newEmail, index.Markup), Wait);
     }
