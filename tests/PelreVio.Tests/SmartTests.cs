@@ -123,7 +123,7 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         await ActAsync(() => cut.Find("td.sqs-process-column").ClickAsync(new MouseEventArgs()));
         await SpeedDialAsync(cut, "Show PC|DC");
         cut.WaitForAssertion(() => Assert.Equal(0, cut.FindAll(".lvl3-context-menu .e-inplaceeditor").Count % 5), Wait);
-        Assert.True((await Api.SmartViewConfigByFmeaAsync(fmea.Id)).Single().VisibleProcessIds.Count == 1);
+        Assert.Single((await Api.SmartViewConfigByFmeaAsync(fmea.Id)).Single().VisibleProcessIds);
         // The five in-place rows (element, function, cause, PC, DC); the first column of each.
         IElement Editor(int row)
         {
@@ -135,10 +135,12 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         await ActAsync(() => cut.Find(".lvl3-context-menu select").ChangeAsync(new ChangeEventArgs { Value = "0" }));
         await EventuallyAsync(Stored, s => s.Count == 1);
         string[] texts = ["Operator", "Inserts the seal", "Seal not fed", "Feeder check", "Camera"];
+        Func<Lvl3FailureCauseDto, string?>[] fields = [c => c.ProcessWorkElements, c => c.ProcessWorkElementFunction,
+            c => c.FailureCauseOfTheWorkElement, c => c.CurrentPreventionControlOfFC, c => c.CurrentDetectionControlForFcOrFM];
         for (var i = 0; i < texts.Length; i++)
         {
             await TypeInPlaceAsync(() => Editor(i), texts[i]);
-            await EventuallyAsync(Stored, s => s.Single().CurrentDetectionControlForFcOrFM != null || i < 4);
+            Assert.Equal(texts[i], fields[i]((await EventuallyAsync(Stored, s => fields[i](s.Single()) == texts[i])).Single()));
         }
         // O and D, and 4M and SC, are two rows of numbers and of drop-downs; the first column of each.
         IElement FirstColumn(string selector, int row)
@@ -150,7 +152,7 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         await ActAsync(() => FirstColumn(".sf-numeric input", 1).ChangeAsync(new ChangeEventArgs { Value = "7" }));
         await ActAsync(() => FirstColumn("select", 1).ChangeAsync(new ChangeEventArgs { Value = "0" }));
         var cause = (await EventuallyAsync(Stored, s => s.Single().SpecialCharacteristicsProcessId != null && s.Single().DetectionOfTheFcFm == 7)).Single();
-        Assert.Equal(texts, new[] { cause.ProcessWorkElements, cause.ProcessWorkElementFunction, cause.FailureCauseOfTheWorkElement, cause.CurrentPreventionControlOfFC, cause.CurrentDetectionControlForFcOrFM });
+        Assert.Equal(texts, fields.Select(field => field(cause)));
         Assert.Equal((step.Id, 4, true), (cause.ProcessFlowItemId, cause.OccurrenceOfTheFC, cause.ProcessWorkElementsTypeId != null));
 
         await ActAsync(() => Editor(2).Closest("td")!.DoubleClickAsync(new MouseEventArgs()));
