@@ -55,7 +55,7 @@ public class MemoryStore
 
         foreach (var p in seed.Parameters)
         {
-            var parameter = new ParameterDto { ParameterId = p.ParameterId ?? NextId(), Value = p.Value, Symbol = p.Symbol, Visibility = ParameterVisiblityEnum.Global };
+            var parameter = new ParameterDto { ParameterId = p.ParameterId ?? NextId(), Value = p.Value, Translation = p.Translation, Symbol = p.Symbol, Visibility = ParameterVisiblityEnum.Global };
             Parameters.Add(new StoredParameter { Parameter = parameter, Type = p.Type });
         }
 

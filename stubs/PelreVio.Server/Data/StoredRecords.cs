@@ -46,5 +46,9 @@ public class SeedParameter
     public int? ParameterId { get; set; }
     public ParameterTypeEnum Type { get; set; }
     public string Value { get; set; } = "";
+    /// <summary>
+    /// The localization key (the 5M types: the Smart page's 4M drop-down shows it).
+    /// </summary>
+    public string? Translation { get; set; }
     public string? Symbol { get; set; }
 }
