@@ -167,7 +167,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
                     // failure cause the modal is for when it reacts to the change.
                     ActionModalLvl3Id = RightClickParameter.Lvl3FailureCause.Lvl3FailureCauseId;
                     await ActionModalLvl3IdChanged.InvokeAsync(ActionModalLvl3Id);
-                    await ActionModalVisibilityChanged.InvokeAsync(ActionModalVisibility);
+                    await ActionModalVisibilityChanged.InvokeAsync(true);
                 }
                 #endregion
             }
