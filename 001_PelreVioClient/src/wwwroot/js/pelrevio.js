@@ -38,7 +38,7 @@ function initializeTableHoverEffect() {
 }
 
 // Sticky columns: the FMEA Smart page (Lvl 2 sticky mode, observing .lvl2-freeze-observation) and
-// the sticky test page (observing .table-wrapper) share this one manager.
+// the sticky test pages (observing .table-wrapper) share this one manager.
 window.stickyColumnManager = {
     initialize: function() {
         function updateColumnWidths() {
@@ -78,37 +78,5 @@ window.stickyColumnManager = {
     }
 };
 
-window.fixedColumnManager = {
-    initialize: function() {
-        function updateColumnWidths() {
-            const cols = ['first', 'second', 'third', 'fourth'];
-            cols.forEach(col => {
-                const elements = document.querySelectorAll(`.${col}-col`);
-                if (elements.length > 0) {
-                    const width = elements[0].offsetWidth + 'px';
-                    document.documentElement.style.setProperty(`--${col}-col-width`, width);
-                }
-            });
-        }
-
-        updateColumnWidths();
-        window.addEventListener('resize', updateColumnWidths);
-
-        const observer = new MutationObserver(() => {
-            updateColumnWidths();
-        });
-
-        observer.observe(document.querySelector('.table-wrapper'), { childList: true, subtree: true, characterData: true });
-
-        return {
-            observer: observer,
-            resizeHandler: updateColumnWidths
-        };
-    },
-    cleanup: function(handlers) {
-        if (handlers) {
-            handlers.observer.disconnect();
-            window.removeEventListener('resize', handlers.resizeHandler);
-        }
-    }
-};
+// The fixed-column test page uses the same manager.
+window.fixedColumnManager = window.stickyColumnManager;
