@@ -34,7 +34,7 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
         IElement Editor() => cut.Find($"#{gridId} td.e-rowcell input");
         cut.WaitForElement($"#{gridId} + .sf-fab-wrap button", Wait);
         await ActAsync(() => cut.Find($"#{gridId} + .sf-fab-wrap button").ClickAsync(new MouseEventArgs()));
-        await ActAsync(() => Editor().ChangeAsync(new ChangeEventArgs { Value = text }));
+        await ActAsync(() => Editor().InputAsync(new ChangeEventArgs { Value = text }));
         await ActAsync(() => Editor().Closest("td")!.FocusOutAsync(new FocusEventArgs()));
         Assert.Equal([text], await EventuallyAsync(stored, s => s.SequenceEqual([text])));
 
@@ -42,7 +42,7 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
         if (required)
         {
             await ActAsync(() => cut.FindAll($"#{gridId} td.e-rowcell").First(td => td.TextContent.Trim() == text).DoubleClickAsync(new MouseEventArgs()));
-            await ActAsync(() => Editor().ChangeAsync(new ChangeEventArgs { Value = "" }));
+            await ActAsync(() => Editor().InputAsync(new ChangeEventArgs { Value = "" }));
             await ActAsync(() => Editor().Closest("td")!.FocusOutAsync(new FocusEventArgs()));
             Assert.Contains("This field is required.", cut.Find($"#{gridId}").TextContent);
             await ActAsync(() => Editor().KeyDownAsync(new KeyboardEventArgs { Key = "Escape" }));

@@ -17,7 +17,7 @@ public class ParameterTests(ServerFixture server) : PageTest(server)
         Task PickAsync(string type) => ActAsync(() => cut.Find("li.list-group-item").ParentElement!.Children.Single(li => li.TextContent.Trim() == type).ClickAsync(new MouseEventArgs()));
         Task ToolbarAsync(string name) => ActAsync(() => cut.FindAll(".e-toolbar button").Single(b => b.TextContent.Trim() == name).ClickAsync(new MouseEventArgs()));
         Task RowAsync(string text) => ActAsync(() => cut.FindAll("tr.e-row td.e-rowcell").First(td => td.TextContent.Trim() == text).ClickAsync(new MouseEventArgs()));
-        Task TypeAsync(string text) => ActAsync(() => cut.Find("tr.e-editedrow input[type=text], .modal-body input[type=text]").ChangeAsync(new ChangeEventArgs { Value = text }));
+        Task TypeAsync(string text) => ActAsync(() => cut.Find("tr.e-editedrow input[type=text], .modal-body input[type=text]").InputAsync(new ChangeEventArgs { Value = text }));
         async Task<List<string?>> Stored() => (await Api.ParameterLinkAllAsync(ParameterTypeEnum.Specification, fmea.FmeaMode, fmea.Id, fmea.CompanyId)).Select(l => l.Parameter.Value).ToList();
 
         cut.WaitForElement(".e-grid .e-toolbar", Wait);

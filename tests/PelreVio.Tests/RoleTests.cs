@@ -65,7 +65,7 @@ public class RoleTests(ServerFixture server) : PageTest(server)
         cut.WaitForAssertion(() => Assert.Contains(role.Ident, Editor("Role").TextContent), Wait);
         await ActAsync(() => Editor("Role").ChangeAsync(new ChangeEventArgs { Value = role.RoleId.ToString() }));
         await ActAsync(() => Editor("Company").ChangeAsync(new ChangeEventArgs { Value = "2" }));
-        await ActAsync(() => Editor("Validity from").ChangeAsync(new ChangeEventArgs { Value = "2020-01-01" }));
+        await ActAsync(() => Editor("Validity from").InputAsync(new ChangeEventArgs { Value = "2020-01-01" }));
         await ActAsync(() => cut.FindAll(".modal-footer button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs()));
 
         var roleUser = (await EventuallyAsync(() => Api.RoleUserByUserIdAsync(user.Id), s => s.Count == 1)).Single();

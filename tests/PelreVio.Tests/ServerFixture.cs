@@ -144,7 +144,7 @@ public abstract class PageTest : BunitContext
     protected async Task EditActionCellAsync<T>(IRenderedComponent<T> cut, string scope, int row, string header, string text) where T : Microsoft.AspNetCore.Components.IComponent
     {
         await ActAsync(() => ActionCell(cut, scope, row, header).DoubleClickAsync(new Microsoft.AspNetCore.Components.Web.MouseEventArgs()));
-        await ActAsync(() => ActionCell(cut, scope, row, header).QuerySelector("input")!.ChangeAsync(new Microsoft.AspNetCore.Components.ChangeEventArgs { Value = text }));
+        await ActAsync(() => ActionCell(cut, scope, row, header).QuerySelector("input")!.InputAsync(new Microsoft.AspNetCore.Components.ChangeEventArgs { Value = text }));
         await ActAsync(() => ActionCell(cut, scope, row, header).FocusOutAsync(new Microsoft.AspNetCore.Components.Web.FocusEventArgs()));
     }
 

@@ -239,8 +239,11 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         await ActAsync(() => cut.FindAll(".lvl3-context-menu i.bi-clipboard-check")[0].ParentElement!.ClickAsync(new MouseEventArgs()));
         await ActAsync(() => ActionCell(cut, ".sf-dialog", 0, "Edit").QuerySelector("button")!.ClickAsync(new MouseEventArgs()));
         Assert.Empty(await EventuallyAsync(Stored, s => s.Count == 0));
+        await ActAsync(() => cut.FindAll(".sf-dialog button").First(b => b.TextContent.Trim() == "OK").ClickAsync(new MouseEventArgs()));
+        cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".sf-dialog")), Wait);
 
         await RightClickAsync(cut, () => cut.FindAll(".lvl3-context-menu .e-inplaceeditor").First(e => e.TextContent.Contains("Seal not fed")).Closest("td")!, "Add Action", level3: true);
         Assert.Equal(2, (await EventuallyAsync(Stored, s => s.Count == 2)).Count);
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".sf-dialog .e-grid tr.e-row").Count), Wait);
     }
 }
