@@ -8,7 +8,7 @@ using PelreVio.DTO.Fmea;
 namespace PelreVio.Tests;
 
 /// <summary>Jobs 16 and 17: the action table pages (/fmea/{id}/actions, /fmea/actions) and the AIAG-VDA form.</summary>
-public class ActionTableTests(ServerFixture server) : PageTest(server)
+public class ActionAndFormTests(ServerFixture server) : PageTest(server)
 {
     [Fact]
     public async Task Defined_and_all_actions_show_process_function_error_and_ap_and_are_editable()
