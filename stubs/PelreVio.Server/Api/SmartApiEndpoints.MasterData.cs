@@ -16,57 +16,10 @@ public static partial class SmartApiEndpoints
             return Replace(s.MasterData, m => m.MasterDataId == id, masterData);
         });
 
-        api.MapGet("MDLegalARegulatoryReq/ByMasterDataId/{masterDataId:int}", (int masterDataId, MemoryStore s) => s.LegalRequirements.Where(r => r.MasterDataId == masterDataId).ToList());
-        api.MapPost("MDLegalARegulatoryReq", (FmeaMDLegalReqDto item, MemoryStore s) =>
-        {
-            item.Id = s.NextId();
-            return Add(s.LegalRequirements, item);
-        });
-        api.MapPut("MDLegalARegulatoryReq/{id:int}", (int id, FmeaMDLegalReqDto item, MemoryStore s) =>
-        {
-            item.Id = id;
-            return Replace(s.LegalRequirements, r => r.Id == id, item);
-        });
-        api.MapDelete("MDLegalARegulatoryReq/{id:int}", (int id, MemoryStore s) => Remove(s.LegalRequirements, r => r.Id == id));
-
-        api.MapGet("MDSpecialCharacteristic/ByMasterDataId/{masterDataId:int}", (int masterDataId, MemoryStore s) => s.SpecialCharacteristics.Where(c => c.MasterDataId == masterDataId).ToList());
-        api.MapPost("MDSpecialCharacteristic", (FmeaMDSpecialCharacteristicDto item, MemoryStore s) =>
-        {
-            item.SpecialCharacteristicId = s.NextId();
-            return Add(s.SpecialCharacteristics, item);
-        });
-        api.MapPut("MDSpecialCharacteristic/{id:int}", (int id, FmeaMDSpecialCharacteristicDto item, MemoryStore s) =>
-        {
-            item.SpecialCharacteristicId = id;
-            return Replace(s.SpecialCharacteristics, c => c.SpecialCharacteristicId == id, item);
-        });
-        api.MapDelete("MDSpecialCharacteristic/{id:int}", (int id, MemoryStore s) => Remove(s.SpecialCharacteristics, c => c.SpecialCharacteristicId == id));
-
-        api.MapGet("MDInterface/ByMasterDataId/{masterDataId:int}", (int masterDataId, MemoryStore s) => s.Interfaces.Where(i => i.MasterDataId == masterDataId).ToList());
-        api.MapPost("MDInterface", (FmeaMDInterfaceDto item, MemoryStore s) =>
-        {
-            item.Id = s.NextId();
-            return Add(s.Interfaces, item);
-        });
-        api.MapPut("MDInterface/{id:int}", (int id, FmeaMDInterfaceDto item, MemoryStore s) =>
-        {
-            item.Id = id;
-            return Replace(s.Interfaces, i => i.Id == id, item);
-        });
-        api.MapDelete("MDInterface/{id:int}", (int id, MemoryStore s) => Remove(s.Interfaces, i => i.Id == id));
-
-        api.MapGet("MDResource/ByMasterDataId/{masterDataId:int}", (int masterDataId, MemoryStore s) => s.Resources.Where(r => r.MasterDataId == masterDataId).ToList());
-        api.MapPost("MDResource", (FmeaMDResourceDto item, MemoryStore s) =>
-        {
-            item.Id = s.NextId();
-            return Add(s.Resources, item);
-        });
-        api.MapPut("MDResource/{id:int}", (int id, FmeaMDResourceDto item, MemoryStore s) =>
-        {
-            item.Id = id;
-            return Replace(s.Resources, r => r.Id == id, item);
-        });
-        api.MapDelete("MDResource/{id:int}", (int id, MemoryStore s) => Remove(s.Resources, r => r.Id == id));
+        MapSection(api, "MDLegalARegulatoryReq", s => s.LegalRequirements, r => r.MasterDataId, r => r.Id, (r, id) => r.Id = id);
+        MapSection(api, "MDSpecialCharacteristic", s => s.SpecialCharacteristics, c => c.MasterDataId, c => c.SpecialCharacteristicId, (c, id) => c.SpecialCharacteristicId = id);
+        MapSection(api, "MDInterface", s => s.Interfaces, i => i.MasterDataId, i => i.Id, (i, id) => i.Id = id);
+        MapSection(api, "MDResource", s => s.Resources, r => r.MasterDataId, r => r.Id, (r, id) => r.Id = id);
 
         api.MapGet("MDLLComparableProducts/ByMasterDataId/{masterDataId:int}", (int masterDataId, MemoryStore s) => s.ComparableProducts.Where(p => p.MasterDataId == masterDataId).ToList());
         api.MapPost("MDLLComparableProducts", (FmeaMDLLComparableProductsDto product, MemoryStore s) =>
@@ -94,6 +47,25 @@ public static partial class SmartApiEndpoints
             return Replace(s.ComparableProductItems, i => i.Id == id, item);
         });
         api.MapDelete("MDLLComparableProductItem/{id:int}", (int id, MemoryStore s) => Remove(s.ComparableProductItems, i => i.Id == id));
+    }
+
+    /// <summary>
+    /// A master-data table: its rows by master data id, POST (assigns the id), PUT and DELETE.
+    /// </summary>
+    private static void MapSection<T>(RouteGroupBuilder api, string name, Func<MemoryStore, List<T>> rows, Func<T, int> masterDataIdOf, Func<T, int> idOf, Action<T, int> setId)
+    {
+        api.MapGet(name + "/ByMasterDataId/{masterDataId:int}", (int masterDataId, MemoryStore s) => rows(s).Where(r => masterDataIdOf(r) == masterDataId).ToList());
+        api.MapPost(name, (T item, MemoryStore s) =>
+        {
+            setId(item, s.NextId());
+            return Add(rows(s), item);
+        });
+        api.MapPut(name + "/{id:int}", (int id, T item, MemoryStore s) =>
+        {
+            setId(item, id);
+            return Replace(rows(s), r => idOf(r) == id, item);
+        });
+        api.MapDelete(name + "/{id:int}", (int id, MemoryStore s) => Remove(rows(s), r => idOf(r) == id));
     }
 
     /// <summary>
