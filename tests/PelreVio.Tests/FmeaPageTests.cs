@@ -32,6 +32,7 @@ public class FmeaPageTests(ServerFixture server) : PageTest(server)
 
         cut.Find("form").Submit();
         Assert.Contains("invalid-feedback", cut.Markup);
+        Assert.Contains("The FmeaMode field is required.", cut.Markup);
 
         var subject = "Created " + Guid.NewGuid();
         cut.Find("#Create-fmea_Subject").Change(subject);

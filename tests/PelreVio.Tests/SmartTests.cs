@@ -231,6 +231,9 @@ public class SmartTests(ServerFixture server) : PageTest(server)
 
         await EditActionCellAsync(cut, ".sf-dialog", 0, "Preventive Action", "Feed sensor");
         await EventuallyAsync(Stored, s => s.Any(a => a.PreventiveAction == "Feed sensor"));
+        await EditActionCellAsync(cut, ".sf-dialog", 0, "Occurrence", "6");
+        await EditActionCellAsync(cut, ".sf-dialog", 0, "Detection", "3");
+        Assert.All(await EventuallyAsync(Stored, s => s.All(a => (a.Occurrence, a.Detection) == (6, 3))), a => Assert.Equal((6, 3), (a.Occurrence, a.Detection)));
         await ActAsync(() => ActionCell(cut, ".sf-dialog", 0, "Status").QuerySelector("select")!.ChangeAsync(new ChangeEventArgs { Value = "4" }));
         await EventuallyAsync(Stored, s => s.Any(a => a.Status == 1));
         await ActAsync(() => cut.FindAll(".sf-dialog button").First(b => b.TextContent.Trim() == "OK").ClickAsync(new MouseEventArgs()));

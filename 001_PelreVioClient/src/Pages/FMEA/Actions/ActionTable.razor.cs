@@ -454,10 +454,11 @@ public partial class ActionTable
         if (action is null) return;
         
         // The partner gets the same three values so both members of the pair show the same rating.
-        // A later batch save then sends matching values for both.
+        // The batch save sends only the rows edited in the grid, so the partner is sent here.
         action.Occurrence = args.Data.Occurrence;
         action.Detection = args.Data.Detection;
         action.SpecialCharacteristic = args.Data.SpecialCharacteristic;
+        await UpdateActionAsync(action);
     }
 
 
