@@ -16,7 +16,8 @@ public class FmeaPageTests(ServerFixture server) : PageTest(server)
     {
         var fmea = await Server.NewFmeaAsync("List " + Guid.NewGuid());
         var cut = Render<Index>();
-        cut.WaitForAssertion(() => Assert.Contains(fmea.Subject, cut.Markup), Wait);
+        // The list renders before its companies arrive.
+        cut.WaitForAssertion(() => Assert.Contains("PelreVio Works", cut.Markup), Wait);
 
         var rows = cut.FindAll("tbody tr").Where(r => r.TextContent.Contains(fmea.Subject)).ToList();
         var row = Assert.Single(rows);
