@@ -1,5 +1,6 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using PelreVio.Client.Pages.FMEA.Fmea;
 using Index = PelreVio.Client.Pages.FMEA.Fmea.Index;
@@ -32,8 +33,8 @@ public class FmeaPageTests(ServerFixture server) : PageTest(server)
         cut.WaitForAssertion(() => Assert.Contains("PelreVio Plant North", cut.Markup), Wait);
 
         cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("The FmeaMode field is required.", cut.Markup), Wait);
         Assert.Contains("invalid-feedback", cut.Markup);
-        Assert.Contains("The FmeaMode field is required.", cut.Markup);
 
         var subject = "Created " + Guid.NewGuid();
         cut.Find("#Create-fmea_Subject").Change(subject);
@@ -55,7 +56,7 @@ public class FmeaPageTests(ServerFixture server) : PageTest(server)
         var cut = Render<Index>();
         cut.WaitForAssertion(() => Assert.Contains(fmea.Subject, cut.Markup), Wait);
 
-        cut.FindAll("tbody tr").Single(r => r.TextContent.Contains(fmea.Subject)).QuerySelector("button.btn-danger")!.Click();
+        await ActAsync(() => cut.FindAll("tbody tr").Single(r => r.TextContent.Contains(fmea.Subject)).QuerySelector("button.btn-danger")!.ClickAsync(new MouseEventArgs()));
 
         cut.WaitForAssertion(() => Assert.DoesNotContain(fmea.Subject, cut.Markup), Wait);
         Assert.DoesNotContain(await Api.FmeaAllAsync(), f => f.Id == fmea.Id);

@@ -15,6 +15,8 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
         var fmea = await Server.NewFmeaAsync(name + " " + Guid.NewGuid());
         var cut = Render<MasterDataPage>(p => p.Add(x => x.FmeaId, fmea.Id));
         cut.WaitForAssertion(() => Assert.Contains(fmea.Subject, cut.Find("#FmeaMasterdata_Subject").GetAttribute("value")), Wait);
+        // Until the page has loaded, the scope form shows a placeholder and is disabled.
+        cut.WaitForAssertion(() => Assert.False(cut.Find("#FmeaMasterdata_CustomerName").HasAttribute("disabled")), Wait);
         return (fmea, cut);
     }
 
@@ -57,13 +59,17 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
     {
         var (fmea, cut) = await OpenAsync("Header");
 
+        // Each change is saved on its own; as a user's, the next comes after the save.
         cut.Find("#FmeaMasterdata_Subject").Change("Renamed " + fmea.Id);
+        await EventuallyAsync(() => Api.FmeaGETAsync(fmea.Id), f => f.Subject == "Renamed " + fmea.Id);
         cut.Find("#FmeaMasterdata_IdNumber").Change("ID-" + fmea.Id);
+        await EventuallyAsync(() => Api.FmeaGETAsync(fmea.Id), f => f.IdNumber == "ID-" + fmea.Id);
         Section(cut, "1.").QuerySelector("select")!.Change("1");  // DFMEA
         var stored = await EventuallyAsync(() => Api.FmeaGETAsync(fmea.Id), f => f.FmeaMode == FmeaModeEnum.DFMEA);
         Assert.Equal(("Renamed " + fmea.Id, "ID-" + fmea.Id, FmeaModeEnum.DFMEA), (stored.Subject, stored.IdNumber, stored.FmeaMode));
 
         cut.Find("#FmeaMasterdata_CustomerName").Change("Customer A");
+        await EventuallyAsync(() => Api.MasterDataByFmeaIdAsync(fmea.Id), m => m.CustomerName == "Customer A");
         Section(cut, "1.").QuerySelector("input[type=date]")!.Change("2025-03-01");
         var masterData = await EventuallyAsync(() => Api.MasterDataByFmeaIdAsync(fmea.Id), m => m.StartDate != null);
         Assert.Equal(("Customer A", new DateTime(2025, 3, 1)), (masterData.CustomerName, masterData.StartDate));
@@ -95,6 +101,7 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
         cut.WaitForElement("#Rework_" + product.Id, Wait);
 
         Section(cut, "5.").QuerySelector("#FmeaMasterdata_ProductName")!.Change("Old pump");
+        await EventuallyAsync(async () => (await Api.MDLLComparableProductsGETByMasterDataIdAsync(fmea.MasterDataId)).Single(), p => p.ProductName == "Old pump");
         Section(cut, "5.").QuerySelector("#FmeaMasterdata_PartNumber")!.Change("D-77");
         var stored = await EventuallyAsync(async () => (await Api.MDLLComparableProductsGETByMasterDataIdAsync(fmea.MasterDataId)).Single(), p => p.PartNumber == "D-77");
         Assert.Equal(("Old pump", "D-77"), (stored.ProductName, stored.PartNumber));

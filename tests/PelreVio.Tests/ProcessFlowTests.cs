@@ -31,6 +31,7 @@ public class ProcessFlowTests(ServerFixture server) : PageTest(server)
 
         await ActAsync(() => Row(0).QuerySelectorAll("td")[4].QuerySelector("input")!.ChangeAsync(new ChangeEventArgs { Value = "Clamp" }));
         await EventuallyAsync(Stored, s => s.Any(p => p.ParentId == process.Id && p.ProcessName == "Clamp"));
+        cut.WaitForElement("td.pf-cu-singleStep", Wait);
         await ActAsync(() => RightClickAsync(cut.FindAll("td.pf-cu-singleStep")[0], "Add Single Step to the right"));
         Assert.Equal(2, (await EventuallyAsync(Stored, s => s.Count(p => p.ParentId == process.Id) == 2)).Count(p => p.ParentId == process.Id));
         await ActAsync(() => RightClickAsync(Row(0).QuerySelector("td")!, "Add Process below"));

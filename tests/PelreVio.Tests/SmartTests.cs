@@ -45,8 +45,11 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         }
         Task<ICollection<Lvl1FailureEffectDto>> Stored() => Api.Lvl1FailureEffectByFmeaIdAsync(fmea.Id);
 
+        var renders = cut.RenderCount;
         await TypeInPlaceAsync(0, "Holds the part");
         await EventuallyAsync(Stored, s => s.Any(l => l.Function == "Holds the part"));
+        // The page renders again once the new column holds the id the server gave it.
+        cut.WaitForState(() => cut.RenderCount > renders, Wait);
         await TypeInPlaceAsync(1, "Part falls");
         await ActAsync(() => cut.Find("td.lvl1-context-menu-filter .sf-numeric input").ChangeAsync(new ChangeEventArgs { Value = "8" }));
         var lvl1 = (await EventuallyAsync(Stored, s => s.Any(l => l.Severity == 8 && l.FailureEffects == "Part falls"))).Single();

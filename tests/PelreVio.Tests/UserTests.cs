@@ -41,6 +41,8 @@ public class UserTests(ServerFixture server) : PageTest(server)
         edit.WaitForAssertion(() => Assert.Equal(email, edit.Find("#ApplicationUserForm_Email").GetAttribute("value")), Wait);
         var newEmail = "renamed-" + email;
         await ActAsync(() => edit.Find("#ApplicationUserForm_Email").ChangeAsync(new ChangeEventArgs { Value = newEmail }));
+        // Each change is saved on its own; as a user's, the next comes after the save.
+        await EventuallyAsync(() => Api.UserGETAsync(user.Id), u => u.Email == newEmail);
         await ActAsync(() => edit.Find("#ApplicationUserForm_ValidityTo").ChangeAsync(new ChangeEventArgs { Value = "2031-12-31" }));
         var stored = await EventuallyAsync(() => Api.UserGETAsync(user.Id), u => u.ValidityTo != null);
         Assert.Equal((newEmail, new DateTime(2031, 12, 31)), (stored.Email, stored.ValidityTo?.Date));
