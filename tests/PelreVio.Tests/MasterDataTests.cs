@@ -99,11 +99,12 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
         Expand(cut, "5.");
         var product = (await EventuallyAsync(() => Api.MDLLComparableProductsGETByMasterDataIdAsync(fmea.MasterDataId), p => p.Count > 0)).Single();
         cut.WaitForElement("#Rework_" + product.Id, Wait);
+        async Task<FmeaMDLLComparableProductsDto> Stored() => (await Api.MDLLComparableProductsGETByMasterDataIdAsync(fmea.MasterDataId)).Single();
 
         Section(cut, "5.").QuerySelector("#FmeaMasterdata_ProductName")!.Change("Old pump");
-        await EventuallyAsync(async () => (await Api.MDLLComparableProductsGETByMasterDataIdAsync(fmea.MasterDataId)).Single(), p => p.ProductName == "Old pump");
+        await EventuallyAsync(Stored, p => p.ProductName == "Old pump");
         Section(cut, "5.").QuerySelector("#FmeaMasterdata_PartNumber")!.Change("D-77");
-        var stored = await EventuallyAsync(async () => (await Api.MDLLComparableProductsGETByMasterDataIdAsync(fmea.MasterDataId)).Single(), p => p.PartNumber == "D-77");
+        var stored = await EventuallyAsync(Stored, p => p.PartNumber == "D-77");
         Assert.Equal(("Old pump", "D-77"), (stored.ProductName, stored.PartNumber));
 
         foreach (var (type, field) in new[]
