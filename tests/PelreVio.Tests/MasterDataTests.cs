@@ -119,4 +119,18 @@ public class MasterDataTests(ServerFixture server) : PageTest(server)
                 async () => (await Api.LLComparableProductItemGETByMasterDataIdAsync(fmea.MasterDataId, type)).Select(field).ToList(), required: false);
         }
     }
+
+    [Fact]
+    public async Task A_delete_the_server_refuses_brings_the_row_back_with_the_error()
+    {
+        UseApi(await Server.RefusingApiAsync(request => request.Method == HttpMethod.Delete));
+        var (fmea, cut) = await OpenAsync("Refused");
+        await Api.MDSpecialCharacteristicPOSTAsync(new FmeaMDSpecialCharacteristicDto { MasterDataId = fmea.MasterDataId, Name = "Torque" });
+        var gridId = $"MDSpecialChar_{fmea.MasterDataId}";
+        Expand(cut, "3.");
+        cut.WaitForElement($"#{gridId} tr.e-row", Wait);
+        await ActAsync(() => cut.Find($"#{gridId} button[title=Delete]").ClickAsync(new MouseEventArgs()));
+        cut.WaitForAssertion(() => Assert.Contains("500", Section(cut, "3.").QuerySelector(".alert-danger")?.TextContent), Wait);
+        cut.WaitForAssertion(() => Assert.Contains("Torque", cut.Find($"#{gridId}").TextContent), Wait);
+    }
 }

@@ -40,8 +40,22 @@ public class ParameterTests(ServerFixture server) : PageTest(server)
         Assert.Contains("Gauge drawing B", await EventuallyAsync(Stored, s => s.Contains("Gauge drawing B")));
 
         cut.WaitForAssertion(() => Assert.Contains("Gauge drawing B", cut.Find(".e-grid").TextContent), Wait);
+
+        // Another user reads another type meanwhile; this user's next edit still finds its row.
+        await using var other = new BunitContext();
+        Configure(other, Api, Server.AdminId, ServerFixture.AdminEmail);
+        var second = other.Render<ParameterPage>(p => p.Add(x => x.FmeaId, fmea.Id));
+        second.WaitForElement(".e-grid .e-toolbar", Wait);
+        await other.Renderer.Dispatcher.InvokeAsync(() => second.Find("li.list-group-item").ParentElement!.Children.Single(li => li.TextContent.Trim() == "Team").ClickAsync(new MouseEventArgs()));
+        second.WaitForAssertion(() => Assert.Contains("Production", second.Find(".e-grid").TextContent), Wait);
         await RowAsync("Gauge drawing B");
+        await ToolbarAsync("Edit");
+        await TypeAsync("Gauge drawing C");
+        await ToolbarAsync("Update");
+        cut.WaitForAssertion(() => Assert.Contains("Gauge drawing C", cut.Find(".e-grid").TextContent), Wait);
+
+        await RowAsync("Gauge drawing C");
         await ToolbarAsync("Delete");
-        Assert.DoesNotContain("Gauge drawing B", await EventuallyAsync(Stored, s => !s.Contains("Gauge drawing B")));
+        Assert.DoesNotContain("Gauge drawing C", await EventuallyAsync(Stored, s => !s.Contains("Gauge drawing C")));
     }
 }

@@ -44,4 +44,22 @@ public class ProcessFlowTests(ServerFixture server) : PageTest(server)
         await ActAsync(() => cut.FindAll("button").Single(b => b.TextContent.Trim() == "Yes").ClickAsync(new MouseEventArgs()));
         Assert.DoesNotContain(await EventuallyAsync(Stored, s => s.All(p => p.ProcessName != "Turning")), p => p.ProcessName == "Turning");
     }
+
+    [Fact]
+    public async Task A_step_added_between_steps_one_order_apart_gets_an_order_of_its_own()
+    {
+        var fmea = await Server.NewFmeaAsync("Orders " + Guid.NewGuid());
+        var process = await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Assembly" });
+        await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10000, ProcessName = "Press", ParentId = process.Id });
+        await Api.ProcessFlowPOSTAsync(new ProcessFlowItemDto { FmeaId = fmea.Id, Order = 10001, ProcessName = "Weld", ParentId = process.Id });
+        var cut = Render<ProcessFlow>(p => p.Add(x => x.FmeaId, fmea.Id));
+        cut.WaitForAssertion(() => Assert.Contains("Press", cut.Find("td.pf-cu-singleStep input").GetAttribute("value")), Wait);
+
+        await ActAsync(() => cut.Find("td.pf-cu-singleStep").MouseDownAsync(new MouseEventArgs { Button = 2 }));
+        await ActAsync(() => cut.FindAll("button.dropdown-item").Single(b => b.TextContent.Contains("Add Single Step to the right")).ClickAsync(new MouseEventArgs()));
+        var steps = (await EventuallyAsync(() => Api.ProcessFlowGETByFmeaIdAsync(fmea.Id), s => s.Count(p => p.ParentId == process.Id) == 3))
+            .Where(p => p.ParentId == process.Id).OrderBy(p => p.Order).ToList();
+        Assert.Equal(["Press", null, "Weld"], steps.Select(s => s.ProcessName));
+        Assert.Equal(3, steps.Select(s => s.Order).Distinct().Count());
+    }
 }

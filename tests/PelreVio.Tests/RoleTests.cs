@@ -80,4 +80,47 @@ public class RoleTests(ServerFixture server) : PageTest(server)
         await ActAsync(() => cut.Find("tr.e-row button[title=Delete]").ClickAsync(new MouseEventArgs()));
         Assert.Empty(await EventuallyAsync(() => Api.RoleUserByUserIdAsync(user.Id), s => s.Count == 0));
     }
+
+    [Fact]
+    public async Task A_permission_switch_the_server_refuses_keeps_its_stored_state_and_shows_the_error()
+    {
+        UseApi(await Server.RefusingApiAsync(request => request.RequestUri!.AbsolutePath.StartsWith("/api/RolePermission") && request.Method != HttpMethod.Get));
+        var role = await Api.RolePOSTAsync(new RoleDto { Ident = "Refused " + Guid.NewGuid(), Translation = "" });
+        var permissions = await Api.PermissionAllAsync();
+        var leaf = permissions.First(p => p.PermissionType != PermissionTypeEnum.Category && permissions.Count(q => q.Ident == p.Ident) == 1);
+        await Api.RolePermissionPOSTAsync(new RolePermissionDto { RoleId = role.RoleId, PermissionId = leaf.PermissionId, Level = PermissionLevelEnum.Read });
+        IRenderedComponent<RoleEdit> Open()
+        {
+            var edit = Render<RoleEdit>(p => p.Add(x => x.RoleId, role.RoleId));
+            edit.WaitForAssertion(() => Switch(edit, 0), Wait);
+            return edit;
+        }
+        IElement Switch(IRenderedComponent<RoleEdit> edit, int level) =>
+            edit.FindAll(".e-treegrid tbody tr").Single(r => r.QuerySelector("td")!.TextContent.Trim() == leaf.Ident).QuerySelectorAll("input[type=checkbox]")[level];
+
+        var edit = Open();
+        await ActAsync(() => Switch(edit, 0).ChangeAsync(new ChangeEventArgs { Value = false }));
+        edit.WaitForAssertion(() => Assert.Contains("500", edit.Find(".alert-danger").TextContent), Wait);
+        Assert.True(Switch(edit, 0).HasAttribute("checked"));
+
+        edit = Open();
+        await ActAsync(() => Switch(edit, 1).ChangeAsync(new ChangeEventArgs { Value = true }));
+        edit.WaitForAssertion(() => Assert.Contains("500", edit.Find(".alert-danger").TextContent), Wait);
+        Assert.Equal(PermissionLevelEnum.Read, (await Api.RolePermissionAllAsync(role.RoleId)).Single().Level);
+    }
+
+    [Fact]
+    public async Task A_user_s_roles_show_a_failed_load_and_never_the_roles_of_the_user_shown_before()
+    {
+        var refuse = false;
+        UseApi(await Server.RefusingApiAsync(request => refuse && request.RequestUri!.AbsolutePath is var path && (path.StartsWith("/api/RoleUser/ByUserId") || path == "/api/Company")));
+        var user = await Api.UserPOSTAsync(new ApplicationUserDto { Email = $"none-{Guid.NewGuid():N}@pelrevio.local", UserName = "none", Password = "None!2345x" });
+        var admin = Render<UserRoleIndex>(p => p.Add(x => x.UserId, Server.AdminId));
+        admin.WaitForElement("tr.e-row", Wait);
+
+        refuse = true;
+        var cut = Render<UserRoleIndex>(p => p.Add(x => x.UserId, user.Id));
+        cut.WaitForAssertion(() => Assert.Contains("500", cut.Find(".alert-danger").TextContent), Wait);
+        cut.WaitForAssertion(() => Assert.Contains("No records to display", cut.Markup), Wait);
+    }
 }

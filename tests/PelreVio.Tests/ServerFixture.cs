@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Bunit;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.Mvc.Testing.Handlers;
 using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.DependencyInjection;
 using PelreVio.Client;
@@ -62,6 +63,28 @@ public sealed class ServerFixture : IAsyncLifetime
             fields.TryAdd(hidden.Groups[1].Value, WebUtility.HtmlDecode(hidden.Groups[2].Value));
         }
         return await (await client.PostAsync(path, new FormUrlEncodedContent(fields))).Content.ReadAsStringAsync();
+    }
+
+    /// <summary>
+    /// A SmartAPI signed in as the administrator, whose requests the server answers with 500 while
+    /// <paramref name="refused"/> holds for them: a server that fails.
+    /// </summary>
+    public async Task<ISmartAPI> RefusingApiAsync(Func<HttpRequestMessage, bool> refused)
+    {
+        var client = Factory.CreateDefaultClient(new CookieContainerHandler(), new RefusingHandler(refused));
+        Assert.True(await SignInAsync(client, AdminEmail, AdminPassword));
+        return new SmartAPI(client);
+    }
+
+    private sealed class RefusingHandler(Func<HttpRequestMessage, bool> refused) : DelegatingHandler
+    {
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            if (!refused(request)) return await base.SendAsync(request, cancellationToken);
+            // As over a network, the answer comes later.
+            await Task.Yield();
+            return new HttpResponseMessage(HttpStatusCode.InternalServerError);
+        }
     }
 
     /// <summary>A new FMEA of company 1, for one test.</summary>
@@ -125,6 +148,9 @@ public abstract class PageTest : BunitContext
 
     protected ServerFixture Server { get; }
     protected ISmartAPI Api { get; }
+
+    /// <summary>The pages of this test call the server through this API (before the first render).</summary>
+    protected void UseApi(ISmartAPI api) => Services.AddSingleton(api);
 
     /// <summary>
     /// Finds and triggers on the renderer's dispatcher, so no render (after an HTTP answer) can

@@ -16,7 +16,7 @@ public class SimplePageTests(ServerFixture server) : PageTest(server)
     }
 
     [Fact]
-    public void TestSticky_toggle_switches_the_columns_to_sticky_and_back()
+    public async Task TestSticky_toggle_switches_the_columns_to_sticky_and_back_and_leaving_the_page_cleans_up()
     {
         var cut = Render<TestSticky>();
         cut.Find("button").Click();
@@ -26,6 +26,9 @@ public class SimplePageTests(ServerFixture server) : PageTest(server)
         Assert.DoesNotContain("sticky-mode", cut.Find("div.smt-container").ClassList);
         JSInterop.VerifyInvoke("stickyColumnManager.initialize");
         JSInterop.VerifyInvoke("stickyColumnManager.cleanup");
+        cut.Find("button").Click();
+        await DisposeComponentsAsync();
+        JSInterop.VerifyInvoke("stickyColumnManager.cleanup", 2);
 
         var fixedPage = Render<TestSticky2>();
         fixedPage.Find("button").Click();

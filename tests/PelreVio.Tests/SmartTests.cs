@@ -252,4 +252,49 @@ public class SmartTests(ServerFixture server) : PageTest(server)
         Assert.Equal(2, (await EventuallyAsync(Stored, s => s.Count == 2)).Count);
         cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".sf-dialog .e-grid tr.e-row").Count), Wait);
     }
+
+    [Fact]
+    public async Task Level_1_headers_leave_out_a_function_type_whose_columns_are_all_deleted()
+    {
+        var fmea = await Server.NewFmeaAsync("Headers " + Guid.NewGuid());
+        foreach (var order in new[] { 1000, 2000, 3000 })
+        {
+            await Api.Lvl1FailureEffectPOSTAsync(new Lvl1FailureEffectDto { FmeaId = fmea.Id, FunctionType = FunctionTypeEnum.ShipToPlant, Order = order, Function = "Ship " + order });
+        }
+        var cut = Open(fmea);
+        foreach (var order in new[] { 1000, 2000, 3000 })
+        {
+            await RightClickAsync(cut, () => cut.FindAll("td.sqs-lvl1-column").First(td => td.TextContent.Contains("Ship " + order)), "Delete Column");
+            cut.WaitForAssertion(() => Assert.DoesNotContain(cut.FindAll("td.sqs-lvl1-column"), td => td.TextContent.Contains("Ship " + order)), Wait);
+        }
+        var typeHeaders = cut.FindAll("tr").Where(tr => tr.QuerySelector("td.sqs-headlines span") != null).ToList();
+        Assert.Equal(3, typeHeaders.Count);
+        Assert.All(typeHeaders, tr => Assert.Equal(["3", "3"], tr.QuerySelectorAll("td").Select(td => td.GetAttribute("colspan"))));
+    }
+
+    [Fact]
+    public async Task A_refused_detection_action_leaves_no_half_pair_and_the_action_table_follows_a_new_cause()
+    {
+        UseApi(await Server.RefusingApiAsync(request => request.Method == HttpMethod.Post && request.RequestUri!.AbsolutePath == "/api/FmeaAction"
+            && request.Content!.ReadAsStringAsync().Result.Contains("\"type\":2", StringComparison.OrdinalIgnoreCase)));
+        var fmea = await Server.NewFmeaAsync("Pairs " + Guid.NewGuid());
+        var (step, _, _, cause) = await StructureAsync(fmea, net: true);
+        var cut = Open(fmea);
+        cut.WaitForElement("i.action-add-button", Wait);
+        await ActAsync(() => cut.Find("i.action-add-button").ClickAsync(new MouseEventArgs()));
+        Assert.Empty(await Api.FmeaActionByFmeaIdAsync(fmea.Id));
+
+        var other = await Api.Lvl3FailureCausePOSTAsync(new Lvl3FailureCauseDto { FmeaId = fmea.Id, ProcessFlowItemId = step.Id, Order = 2000, FailureCauseOfTheWorkElement = "Seal torn" });
+        var actions = new System.Collections.ObjectModel.ObservableCollection<ActionDto>
+        {
+            await Api.FmeaActionPOSTAsync(new ActionDto { FmeaId = fmea.Id, Level3Id = cause.Lvl3FailureCauseId, Type = ActionType.Preventive, PreventiveAction = "Feed sensor" }),
+            await Api.FmeaActionPOSTAsync(new ActionDto { FmeaId = fmea.Id, Level3Id = other.Lvl3FailureCauseId, Type = ActionType.Preventive, PreventiveAction = "Tear check" }),
+        };
+        var table = Render<PelreVio.Client.Pages.FMEA.Actions.ActionTable>(p => p.Add(x => x.Lvl3Id, cause.Lvl3FailureCauseId).Add(x => x.FmeaId, fmea.Id)
+            .Add(x => x.ExternalActionList, actions).Add(x => x.FmeaList, [fmea]).Add(x => x.Lvl3FailureCauseList, [cause, other]));
+        table.WaitForAssertion(() => Assert.Contains("Feed sensor", table.Find(".e-grid tbody").TextContent), Wait);
+        table.Render(p => p.Add(x => x.Lvl3Id, other.Lvl3FailureCauseId));
+        table.WaitForAssertion(() => Assert.Contains("Tear check", table.Find(".e-grid tbody").TextContent), Wait);
+        Assert.DoesNotContain("Feed sensor", table.Find(".e-grid tbody").TextContent);
+    }
 }

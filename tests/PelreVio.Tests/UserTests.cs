@@ -58,4 +58,35 @@ public class UserTests(ServerFixture server) : PageTest(server)
         Assert.DoesNotContain(await EventuallyAsync(Api.UserAllAsync, all => all.All(u => u.Id != user.Id)), u => u.Id == user.Id);
         index.WaitForAssertion(() => Assert.DoesNotContain(newEmail, index.Markup), Wait);
     }
+
+    [Fact]
+    public async Task User_edit_shows_a_failed_load_or_save_clears_an_answered_error_and_sends_no_unconfirmed_password()
+    {
+        var missing = Render<UserEdit>(p => p.Add(x => x.UserId, "no-such-user"));
+        missing.WaitForAssertion(() => Assert.Contains("404", missing.Find(".alert-danger").TextContent), Wait);
+        Assert.True(missing.Find("#ApplicationUserForm_Email").HasAttribute("disabled"));
+
+        var email = $"edit-{Guid.NewGuid():N}@pelrevio.local";
+        var user = await Api.UserPOSTAsync(new ApplicationUserDto { Email = email, UserName = email, Password = "First!2345x" });
+        var edit = Render<UserEdit>(p => p.Add(x => x.UserId, user.Id));
+        edit.WaitForAssertion(() => Assert.Equal(email, edit.Find("#ApplicationUserForm_Email").GetAttribute("value")), Wait);
+        await ActAsync(() => edit.Find("#PWC1").ChangeAsync(new ChangeEventArgs { Value = "Aaaa!2345x" }));
+        await ActAsync(() => edit.Find("#PWC2").ChangeAsync(new ChangeEventArgs { Value = "Bbbb!2345x" }));
+        await ActAsync(() => edit.Find("#UserChangePassword").SubmitAsync());
+        Assert.Contains("Passwords do not match.", edit.Markup);
+        await ActAsync(() => edit.Find("#PWC2").ChangeAsync(new ChangeEventArgs { Value = "Aaaa!2345x" }));
+        await ActAsync(() => edit.Find("#UserChangePassword").SubmitAsync());
+        edit.WaitForAssertion(() => Assert.DoesNotContain("Passwords do not match.", edit.Markup), Wait);
+
+        // A new password typed but not yet confirmed stays out of the save of another field.
+        await ActAsync(() => edit.Find("#PWC1").ChangeAsync(new ChangeEventArgs { Value = "Half!2345x" }));
+        await ActAsync(() => edit.Find("#ApplicationUserForm_Email").ChangeAsync(new ChangeEventArgs { Value = "x" + email }));
+        await EventuallyAsync(() => Api.UserGETAsync(user.Id), u => u.Email == "x" + email);
+        Assert.False(await ServerFixture.SignInAsync(Server.Factory.CreateClient(), "x" + email, "Half!2345x"));
+        Assert.True(await ServerFixture.SignInAsync(Server.Factory.CreateClient(), "x" + email, "Aaaa!2345x"));
+
+        await Api.UserDELETEAsync(user.Id);
+        await ActAsync(() => edit.Find("#ApplicationUserForm_Email").ChangeAsync(new ChangeEventArgs { Value = "y" + email }));
+        edit.WaitForAssertion(() => Assert.Contains("404", edit.Find(".alert-danger").TextContent), Wait);
+    }
 }

@@ -351,7 +351,7 @@ namespace PelreVio.Client.Components
             fmeaId = null!;
             // The sub-menu check reads NavigationManager.Uri on every render, not currentUrl, so
             // it follows the live address even if currentUrl lags.
-            var currentPath = new Uri(NavigationManager.Uri).PathAndQuery;
+            var currentPath = new Uri(NavigationManager.Uri).AbsolutePath;
 
 
             // Only paths under "/fmea/" whose second segment parses as an integer count as an

@@ -7,7 +7,7 @@ namespace PelreVio.Client.Pages;
 
 [Route("/teststicky")]
 [TestSticky.InteractiveAutoRenderModeAttribute]
-public class TestSticky : ComponentBase
+public class TestSticky : ComponentBase, IAsyncDisposable
 {
     private const string StyleMarkup = """
         <style>
@@ -172,6 +172,7 @@ public class TestSticky : ComponentBase
         if (_handlers != null)
         {
             await JSRuntime.InvokeVoidAsync("stickyColumnManager.cleanup", _handlers);
+            await _handlers.DisposeAsync();
         }
     }
 

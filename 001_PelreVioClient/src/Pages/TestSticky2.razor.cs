@@ -28,6 +28,7 @@ public partial class TestSticky2 : ComponentBase, IAsyncDisposable
             // Cleanup needs the handle returned by initialize so the same listener is removed from
             // the window.
             await JSRuntime.InvokeVoidAsync("fixedColumnManager.cleanup", _handlers);
+            await _handlers.DisposeAsync();
             _handlers = null;
         }
     }

@@ -17,9 +17,24 @@ public class ActionApiHelper(ISmartAPI smartAPI)
         // ConnectedActionId.
         ActionDto preventiveAction = new() { Type = ActionType.Preventive, FmeaId = lvl3.FmeaId, Level3Id = lvl3.Lvl3FailureCauseId };
         var newPreventiveAction = await PostAction(preventiveAction);
+        if (newPreventiveAction == null) return new List<ActionDto>();
 
         ActionDto detectionAction = new() { Type = ActionType.Detection, FmeaId = lvl3.FmeaId, Level3Id = lvl3.Lvl3FailureCauseId, ConnectedActionId = newPreventiveAction.Id };
         var newDetectionAction = await PostAction(detectionAction);
+        if (newDetectionAction == null)
+        {
+            // The preventive action is taken back, so no half pair stays stored.
+            try
+            {
+                await SmartApi.FmeaActionDELETEAsync(newPreventiveAction.Id);
+            }
+            catch (Exception)
+            {
+                if (Debugger.IsAttached)
+                    Debugger.Break();
+            }
+            return new List<ActionDto>();
+        }
         // The link is made in both directions, which needs a second write of the preventive
         // action.
         newPreventiveAction.ConnectedActionId = newDetectionAction.Id;
@@ -41,8 +56,7 @@ public class ActionApiHelper(ISmartAPI smartAPI)
             if (Debugger.IsAttached)
                 Debugger.Break();
         }
-        // Callers get null on failure, so the pairing above would throw when it reads the returned
-        // Id.
+        // Callers get null on failure; the pairing above then returns no actions.
         return null;
     }
 

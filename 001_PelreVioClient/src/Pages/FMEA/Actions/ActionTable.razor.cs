@@ -327,7 +327,8 @@ public partial class ActionTable
         if (InternalActionList is null)
         {
             // The internal list is built only while it is null. Later calls through Refresh keep
-            // the existing collection and only rebuild the helper list and the permission cache.
+            // the existing collection and only rebuild the helper list and the permission cache;
+            // OnParametersSetAsync clears it first when Lvl3Id changes.
             if (Lvl3Id is not null)
             {
                 // When Lvl3Id is set, ExternalActionList must not be null. The filtered items are
@@ -474,7 +475,14 @@ public partial class ActionTable
             // The stored value is updated before the awaited refresh. Another parameter set during
             // the await then does not start a second reload.
             previousLvl3Id = Lvl3Id;
+            // The list was filtered for the previous Lvl3Id: it is let go with its handlers, so the
+            // refresh builds it again for the new one and the handlers are attached to that.
+            InternalActionList!.CollectionChanged -= DataCollectionChanged;
+            foreach (var action in InternalActionList) action.PropertyChanged -= DataPropertyChanges;
+            InternalActionList = null;
             await Refresh();
+            InternalActionList!.CollectionChanged += DataCollectionChanged;
+            foreach (var action in InternalActionList) action.PropertyChanged += DataPropertyChanges;
         }
         await base.OnParametersSetAsync();
     }

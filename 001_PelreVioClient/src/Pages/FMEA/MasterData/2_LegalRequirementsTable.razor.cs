@@ -24,6 +24,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
         private ObservableCollection<FmeaMDLegalReqDto>? legalReqList { get; set; }
         private SfGrid<FmeaMDLegalReqDto> datagrid = default!;
+        private string errorMessage = string.Empty;
 
         /// <summary>
         /// The master data id is part of the grid id, so several tables on one page get distinct
@@ -37,6 +38,15 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             // Nothing is rendered until OnInitializedAsync has filled the list; datagrid stays
             // unset until then.
             if (legalReqList == null) return;
+
+            // A failed server call shows its error above the grid.
+            if (errorMessage != string.Empty)
+            {
+                builder.OpenElement(46, "div");
+                builder.AddAttribute(47, "class", "alert alert-danger");
+                builder.AddContent(48, errorMessage);
+                builder.CloseElement();
+            }
 
             builder.OpenComponent<SfGrid<FmeaMDLegalReqDto>>(0);
             builder.AddAttribute(1, "DataSource", legalReqList);
@@ -210,7 +220,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
                     item.PropertyChanged -= DataPropertyChanges;
                     // Every removal from the list deletes on the server, so removing an item for
                     // any other reason also deletes the stored record.
-                    _ = DeleteLegalRequirementAsync(item.Id);
+                    _ = DeleteLegalRequirementAsync(item);
                 }
             }
         }
@@ -232,9 +242,19 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         {
             await SmartApi.MDLegalARegulatoryReqPUTAsync(item.Id, item);
         }
-        private async Task DeleteLegalRequirementAsync(int id)
+        private async Task DeleteLegalRequirementAsync(FmeaMDLegalReqDto item)
         {
-            await SmartApi.MDLegalARegulatoryReqDELETEAsync(id);
+            try
+            {
+                await SmartApi.MDLegalARegulatoryReqDELETEAsync(item.Id);
+            }
+            catch (Exception ex)
+            {
+                // The server still holds the requirement, so its row comes back with the error.
+                errorMessage = ex.Message;
+                legalReqList?.Add(item);
+                StateHasChanged();
+            }
         }
 
         private sealed class RenderModeInteractiveAutoAttribute : RenderModeAttribute

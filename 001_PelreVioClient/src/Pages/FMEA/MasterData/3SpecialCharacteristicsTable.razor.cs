@@ -31,6 +31,8 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
         private ObservableCollection<FmeaMDSpecialCharacteristicDto>? specialCharList { get; set; }
 
+        private string errorMessage = string.Empty;
+
         private string GridId => $"MDSpecialChar_{MasterDataId}";
         /// <summary>
         /// The add button is bound to the grid through this CSS id selector, so it must stay in
@@ -43,6 +45,15 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             // Nothing is rendered until the list has loaded in OnInitializedAsync.
             if (specialCharList == null)
                 return;
+
+            // A failed server call shows its error above the grid.
+            if (errorMessage != string.Empty)
+            {
+                builder.OpenElement(14, "div");
+                builder.AddAttribute(15, "class", "alert alert-danger");
+                builder.AddContent(16, errorMessage);
+                builder.CloseElement();
+            }
 
             builder.OpenComponent<SfGrid<FmeaMDSpecialCharacteristicDto>>(0);
             builder.AddComponentParameter(1, "DataSource", specialCharList);
@@ -223,7 +234,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
                     // Every item removed from the list is deleted on the backend, so removing an
                     // entry from the list by any route also deletes it on the server.
-                    DeleteSpecialCharacteristicAsync(product.SpecialCharacteristicId);
+                    _ = DeleteSpecialCharacteristicAsync(product);
                 }
             }
         }
@@ -261,9 +272,19 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         {
             await SmartApi.MDSpecialCharacteristicPUTAsync(item.SpecialCharacteristicId, item);
         }
-        private async Task DeleteSpecialCharacteristicAsync(int id)
+        private async Task DeleteSpecialCharacteristicAsync(FmeaMDSpecialCharacteristicDto item)
         {
-            await SmartApi.MDSpecialCharacteristicDELETEAsync(id);
+            try
+            {
+                await SmartApi.MDSpecialCharacteristicDELETEAsync(item.SpecialCharacteristicId);
+            }
+            catch (Exception ex)
+            {
+                // The server still holds the entry, so its row comes back with the error.
+                errorMessage = ex.Message;
+                specialCharList?.Add(item);
+                StateHasChanged();
+            }
         }
 
         #endregion

@@ -40,6 +40,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
         private SfGrid<FmeaMDInterfaceDto>? datagrid = null;
         private ObservableCollection<FmeaMDInterfaceDto>? interfaceList { get; set; }
+        private string errorMessage = string.Empty;
 
         private string GridId => $"MDInterface_{MasterDataId}";
         private string GridIdTarget => $"#{GridId}";
@@ -54,6 +55,15 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             // always gets a non-null DataSource.
             if (this.interfaceList is null)
                 return;
+
+            // A failed server call shows its error above the grid.
+            if (this.errorMessage != string.Empty)
+            {
+                builder.OpenElement(90, "div");
+                builder.AddAttribute(91, "class", "alert alert-danger");
+                builder.AddContent(92, this.errorMessage);
+                builder.CloseElement();
+            }
 
             // The sequence numbers below are fixed literals, so the diff can match frames between
             // renders. Rows inside the HasWritePermissions branches keep their own numbers whether
@@ -284,7 +294,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
                     // Every removal from the list is sent to the server as a delete. Removing an
                     // item from interfaceList for any reason deletes it on the server too.
-                    DeleteInterfaceAsync(item.Id);
+                    _ = DeleteInterfaceAsync(item);
                 }
 
             return;
@@ -349,10 +359,20 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         /// <summary>
         /// Delete interface as an asynchronous operation.
         /// </summary>
-        /// <param name="id">The ID of the interface to be deleted.</param>
-        private async Task DeleteInterfaceAsync(int id)
+        /// <param name="item">The interface to be deleted.</param>
+        private async Task DeleteInterfaceAsync(FmeaMDInterfaceDto item)
         {
-            await SmartApi.MDInterfaceDELETEAsync(id);
+            try
+            {
+                await SmartApi.MDInterfaceDELETEAsync(item.Id);
+            }
+            catch (Exception ex)
+            {
+                // The server still holds the interface, so its row comes back with the error.
+                this.errorMessage = ex.Message;
+                this.interfaceList?.Add(item);
+                StateHasChanged();
+            }
         }
 
         #endregion

@@ -22,6 +22,8 @@ public partial class _5LLCustomerComplaints : ComponentBase
 
     string TranslationCount = "Count";
 
+    private string errorMessage = string.Empty;
+
     /// <summary>
     /// The type name plus the record id keeps the grid id unique when several of these grids are on
     /// one page; the add button targets it through a "#" selector.
@@ -157,8 +159,8 @@ public partial class _5LLCustomerComplaints : ComponentBase
             foreach (FmeaMDLLComparableProductsItemDto item in e.OldItems)
             {
                 item.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(DataPropertyChanges);
-                // The delete is fire-and-forget; a failure is not reported to the user.
-                _ = DeleteComparableProductItemAsync(item.Id);
+                // The delete is fire-and-forget; a failure brings the row back and shows its error.
+                _ = DeleteComparableProductItemAsync(item);
             }
         }
     }
@@ -199,9 +201,18 @@ public partial class _5LLCustomerComplaints : ComponentBase
         await SmartApi.MDLLComparableProductItemPUTAsync(item.Id, item);
     }
 
-    private async Task DeleteComparableProductItemAsync(int id)
+    private async Task DeleteComparableProductItemAsync(FmeaMDLLComparableProductsItemDto item)
     {
-        await SmartApi.MDLLComparableProductItemDELETEAsync(id);
+        try
+        {
+            await SmartApi.MDLLComparableProductItemDELETEAsync(item.Id);
+        }
+        catch (Exception ex)
+        {
+            errorMessage = ex.Message;
+            comparableProductsList?.Add(item);
+            StateHasChanged();
+        }
     }    
 
 }

@@ -161,11 +161,12 @@ namespace PelreVio.Client.Pages.FMEA.Parameter
             readonly ISmartAPI SmartApi;
             readonly IStringLocalizer<GlobalTranslations> Localizer;
             /// <summary>
-            /// Static, so one list is shared by every adapter instance and every table on the page.
+            /// One list per adapter instance, that is per circuit or browser, as the adapter is a
+            /// scoped service; the tables of one page share it.
             /// Insert, remove and update edit this cached list so the grid reflects changes without
             /// re-reading from the API.
             /// </summary>
-            static List<ParameterLinkDto>? parameterLinkList;
+            List<ParameterLinkDto>? parameterLinkList;
             public ParameterLinkDataAdapter(ISmartAPI smartAPI, IStringLocalizer<GlobalTranslations> localizer)
             {
                 SmartApi = smartAPI;

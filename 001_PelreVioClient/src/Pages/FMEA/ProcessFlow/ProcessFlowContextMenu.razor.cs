@@ -250,6 +250,25 @@ public class ProcessFlowContextMenu : ComponentBase
         => (order1 + order2) / 2;
 
     /// <summary>
+    /// The order midway between two neighbouring orders. Orders one apart leave no order between
+    /// them, so the items from the upper order on first move up by 10000, on the server as well.
+    /// </summary>
+    private async Task<int> NewOrderBetween(IEnumerable<ProcessFlowItemDto> items, int lowerOrder, int upperOrder)
+    {
+        if (upperOrder - lowerOrder < 2)
+        {
+            foreach (var item in items.Where(i => i.Order >= upperOrder).ToList())
+            {
+                item.Order += 10000;
+                // The blank slot at the end is not stored yet.
+                if (item.Id != 0) await ProcessFlowApiHelper.UpdateExistingItem(item);
+            }
+            upperOrder += 10000;
+        }
+        return CalculateNewOrder(lowerOrder, upperOrder);
+    }
+
+    /// <summary>
     /// Adds a new single step to the left or right of the specified single step
     /// </summary>
     /// <param name="singleStep">The reference single step</param>
@@ -276,7 +295,7 @@ public class ProcessFlowContextMenu : ComponentBase
             // new step at 50.
             int previusOrder = previusItem is null ? 0 : previusItem!.Order;
 
-            newOrder = ProcessFlowContextMenu.CalculateNewOrder(previusOrder, singleStep!.Order);
+            newOrder = await NewOrderBetween(ProcessFlowItemList.Where(i => i.ParentId == singleStep.ParentId), previusOrder, singleStep!.Order);
         }
         else if (direction == Direction.Right)
         {
@@ -288,7 +307,7 @@ public class ProcessFlowContextMenu : ComponentBase
             // step at 5100.
             int nextOrder = nextItem is null ? singleStep.Order + 10000 : nextItem!.Order;
 
-            newOrder = ProcessFlowContextMenu.CalculateNewOrder(singleStep!.Order, nextOrder);
+            newOrder = await NewOrderBetween(ProcessFlowItemList.Where(i => i.ParentId == singleStep.ParentId), singleStep!.Order, nextOrder);
         }
 
         // The new step is created under the same parent as the clicked step, with the computed
@@ -332,7 +351,7 @@ public class ProcessFlowContextMenu : ComponentBase
                 .FirstOrDefault();
             int previousOrder = previousItem is null ? 0 : previousItem!.Order;
 
-            newOrder = CalculateNewOrder(previousOrder, process.Order);
+            newOrder = await NewOrderBetween(ProcessFlowItemList, previousOrder, process.Order);
         }
         else if (direction == Direction.Below)
         {
@@ -344,7 +363,7 @@ public class ProcessFlowContextMenu : ComponentBase
             // 5300.
             int nextOrder = nextItem is null ? process.Order + 10000 : nextItem!.Order;
 
-            newOrder = CalculateNewOrder(process.Order, nextOrder);
+            newOrder = await NewOrderBetween(ProcessFlowItemList, process.Order, nextOrder);
         }
 
         ProcessFlowItemDto newProcess = ProcessFlowApiHelper.GetNewParentItemDto(FmeaId, newOrder);

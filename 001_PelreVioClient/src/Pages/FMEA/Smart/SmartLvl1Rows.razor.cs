@@ -196,9 +196,11 @@ public class SmartLvl1Rows : ComponentBase
         builder.OpenElement(6, "tr");
         // One cell per enum value, in enum order. This matches the column order of
         // OrderedLvl1FailureEffects, which sorts by FunctionType first, so each header spans
-        // exactly the data columns of its type. A type with no rows gets colspan 0.
+        // exactly the data columns of its type. A type with no rows gets no cell, as a browser
+        // would draw a cell of colspan 0 as one column.
         foreach (FunctionTypeEnum type in Enum.GetValues(typeof(FunctionTypeEnum)))
         {
+            if (Lvl1CountByType(type) == 0) continue;
             builder.OpenElement(7, "td");
             builder.AddAttribute(8, "class", headlineClass);
             builder.AddAttribute(9, "colspan", Lvl1CountByType(type));

@@ -37,12 +37,23 @@ namespace PelreVio.Client.Pages.Global.Permissions
 
         List<MaxPermission> userPermissions { get; set; }
 
+        private string errorMessage = string.Empty;
+
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             // Keeps a disabled switch that is on in the same blue, so locked rights still read as
             // set.
             builder.AddMarkupContent(0, "<style>\r\n    .e-switch-wrapper.e-switch-disabled .e-switch-inner .e-switch-on {\r\n        background-color: #0d6efd !important;\r\n    }\r\n\r\n</style>\r\n");
             builder.AddMarkupContent(1, "<h3>Role</h3>\r\n");
+
+            // A failed save shows its error above the form.
+            if (errorMessage != string.Empty)
+            {
+                builder.OpenElement(81, "div");
+                builder.AddAttribute(82, "class", "alert alert-danger");
+                builder.AddContent(83, errorMessage);
+                builder.CloseElement();
+            }
 
             builder.OpenElement(2, "div");
             builder.AddAttribute(3, "class", "col-lg-6 control-section");
@@ -237,10 +248,11 @@ namespace PelreVio.Client.Pages.Global.Permissions
 
         private async Task RemovePermission(PermissionDto permission, PermissionLevelEnum type)
         {
+            RolePermissionDto? item = null;
             try
             {
 
-                var item = rolePermissions.FirstOrDefault(rp => rp.PermissionId == permission.PermissionId && rp.Level.HasFlag(type));
+                item = rolePermissions.FirstOrDefault(rp => rp.PermissionId == permission.PermissionId && rp.Level.HasFlag(type));
 
                 if (item != null)
                 {
@@ -253,8 +265,14 @@ namespace PelreVio.Client.Pages.Global.Permissions
 
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // The server still grants the level, so the bit is set again and the error shows.
+                if (item != null)
+                {
+                    item.Level |= type;
+                }
+                errorMessage = ex.Message;
             }
         }
 
@@ -282,8 +300,9 @@ namespace PelreVio.Client.Pages.Global.Permissions
 
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                errorMessage = ex.Message;
             }
         }
 

@@ -30,12 +30,13 @@ public class RoleUserAdapter: DataAdaptor {
         // "UserId" comes from the grid query parameters. If it is absent, userId stays null and
         // the cast below passes null to the API.
         dataManagerRequest.Params.TryGetValue("UserId", out userId);
-        // If the fetch fails, the exception is swallowed and the list from the previous read is
-        // kept. Before any read succeeds, roleUsers is null.
+        // If the fetch fails, the exception goes on to the grid as a failed read, so neither the
+        // list of an earlier read nor a null list is shown in its place.
         try {
             var response = await SmartApi.RoleUserByUserIdAsync((string)userId);
             roleUsers = response.ToList();
-        } catch (Exception ex) {
+        } catch (Exception) {
+            throw;
         }
         IEnumerable<RoleUserDto> data = roleUsers;
         // Order matters: sort first, then skip, then take, so that a page is cut from the sorted

@@ -66,15 +66,16 @@ public class UserEdit : ComponentBase
                     PermissionLevelEnum.Write,
                     PermissionEnum.UserResetPassword
                 );
-            // Permissions are read before the user is fetched, so a failed fetch still leaves the
-            // permission flags set and the form renders with the empty default model.
+            // Permissions are read before the user is fetched, so a failed fetch clears the
+            // permission flags below and the empty default model is only shown, never saved.
             ApplicationUser = await SmartApi.UserGETAsync(UserId);
         }
         catch (Exception ex)
         {
-            // Any failure lands in ErrorMessage instead of propagating, so the page still renders;
-            // the message is stored but this render tree never shows it.
+            // Any failure lands in ErrorMessage instead of propagating, so the page still renders
+            // and shows the message.
             ErrorMessage = ex.Message;
+            hasWritePermissions = hasPasswordChangePermissions = false;
         }
     }
 
@@ -85,6 +86,7 @@ public class UserEdit : ComponentBase
             // Sends the whole bound model, including fields shown as disabled; errors are caught
             // the same way as on load.
             await SmartApi.UserPUTAsync(UserId, ApplicationUser);
+            ErrorMessage = string.Empty;
         }
         catch (Exception ex)
         {
@@ -105,6 +107,14 @@ public class UserEdit : ComponentBase
         // empty heading.
         builder.AddContent(1, ApplicationUser?.Email);
         builder.CloseElement();
+
+        if (!string.IsNullOrEmpty(ErrorMessage))
+        {
+            builder.OpenElement(61, "div");
+            builder.AddAttribute(62, "class", "alert alert-danger");
+            builder.AddContent(63, ErrorMessage);
+            builder.CloseElement();
+        }
         builder.AddMarkupContent(2, "\r\n\r\n");
 
         builder.OpenComponent<SfMediaQuery>(3);

@@ -26,6 +26,12 @@ public class UserPasswordChanger : ComponentBase
     [Inject]
     private ISmartAPI SmartApi { get; set; } = default!;
 
+    /// <summary>
+    /// The new password is kept here and put into User only for its own save, so the user edit
+    /// form does not send a half-typed password with its field updates.
+    /// </summary>
+    private string NewPassword { get; set; } = string.Empty;
+
     private string ConfirmPassword { get; set; } = string.Empty;
 
     private string errorMessage = string.Empty;
@@ -41,8 +47,7 @@ public class UserPasswordChanger : ComponentBase
         builder.AddMarkupContent(0, "<h3>Change Password</h3>");
         builder.AddMarkupContent(1, "<style>\r\n    .eldavio-pw-button {\r\n        display: inline-block;\r\n        width: 200px;\r\n    }\r\n\r\n    .button-container {\r\n        display: flex;\r\n        gap: 10px;\r\n    }\r\n</style>");
 
-        // The alert appears only while errorMessage is non-empty; nothing here clears it again
-        // after a later successful save.
+        // The alert appears only while errorMessage is non-empty; a successful save clears it.
         if (errorMessage != string.Empty)
         {
             builder.OpenElement(2, "div");
@@ -56,8 +61,8 @@ public class UserPasswordChanger : ComponentBase
         builder.OpenComponent<SfDataForm>(6);
         builder.AddComponentParameter(7, "ID", "UserChangePassword");
         builder.AddComponentParameter(8, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleChangePassword));
-        // The form binds directly to the User parameter, so typed values change the caller's
-        // object before any save succeeds.
+        // The form binds to the User parameter; the password fields bind to this component's own
+        // values.
         builder.AddComponentParameter(9, "Model", User);
         builder.AddComponentParameter(10, "ColumnSpacing", "10px");
         builder.AddComponentParameter(11, "ButtonsAlignment", FormButtonsAlignment.Right);
@@ -79,7 +84,7 @@ public class UserPasswordChanger : ComponentBase
                 // Both inputs go through RenderPasswordItem so they share the show/hide state and
                 // the new-password autocomplete hint.
                 RenderPasswordItem(items, 19, "Password", "PWC1",
-                    () => User.Password, value => User.Password = value, () => User.Password);
+                    () => NewPassword, value => NewPassword = value, () => NewPassword);
                 RenderPasswordItem(items, 20, "Confirm Password", "PWC2",
                     () => ConfirmPassword, value => ConfirmPassword = value, () => ConfirmPassword);
 
@@ -179,7 +184,7 @@ public class UserPasswordChanger : ComponentBase
     {
         // The comparison is ordinal and exact, so differing case or trailing spaces count as a
         // mismatch.
-        if (User.Password != ConfirmPassword)
+        if (NewPassword != ConfirmPassword)
         {
             errorMessage = "Passwords do not match.";
             return;
@@ -187,9 +192,9 @@ public class UserPasswordChanger : ComponentBase
 
         try
         {
-            // On success errorMessage is left as it was, so an earlier failure message keeps
-            // showing.
+            User.Password = NewPassword;
             await SmartApi.UserPUTAsync(User.Id, User);
+            errorMessage = string.Empty;
         }
         catch (Exception ex)
         {
@@ -197,6 +202,7 @@ public class UserPasswordChanger : ComponentBase
             // The exception text is shown to the user as-is.
             errorMessage = ex.Message;
         }
+        User.Password = null;
     }
 
     private void ToggleShowPassword()
@@ -208,8 +214,8 @@ public class UserPasswordChanger : ComponentBase
     {
         // Confirmation is filled with the same value so the generated password passes the match
         // check on submit.
-        User.Password = RandomPassword.GenerateSecurePassword(12);
-        ConfirmPassword = User.Password;
+        NewPassword = RandomPassword.GenerateSecurePassword(12);
+        ConfirmPassword = NewPassword;
     }
 
     private sealed class InteractiveAutoRenderModeAttribute : RenderModeAttribute

@@ -155,11 +155,15 @@ public class UserRoleIndex : ComponentBase
             var roleEntities = await SmartApi.RoleAllAsync();
             roles = roleEntities.ToList();
             // Refresh reloads rows so the foreign columns can resolve names once companies and
-            // roles are present.
-            await datagrid.Refresh();
+            // roles are present; a grid not rendered yet gets them when it first renders.
+            if (datagrid is not null)
+            {
+                await datagrid.Refresh();
+            }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            errorMessage = ex.Message;
         }
     }
 
