@@ -7,7 +7,7 @@ namespace PelreVio.DTO.Fmea
     /// setter raises PropertyChanged only when the value actually differs, so bound views are not
     /// refreshed by repeated identical assignments.
     /// </summary>
-    public class FmeaMDSpecialCharacteristicDto : IFmeaMDSpecialCharacteristicDto
+    public class FmeaMDSpecialCharacteristicDto : IFmeaMDSpecialCharacteristicDto, INotifyPropertyChanged
     {
         private int _specialCharacteristicId;
         private int _masterDataId;
