@@ -158,6 +158,7 @@ public class TestSticky : ComponentBase, IAsyncDisposable
         else if (_handlers != null)
         {
             await JSRuntime.InvokeVoidAsync("stickyColumnManager.cleanup", _handlers);
+            await _handlers.DisposeAsync();
             // Cleared so that DisposeAsync will not detach the same handlers a second time.
             _handlers = null;
         }

@@ -42,6 +42,7 @@ public partial class TestSticky2 : ComponentBase, IAsyncDisposable
         if (_handlers != null)
         {
             await JSRuntime.InvokeVoidAsync("fixedColumnManager.cleanup", _handlers);
+            await _handlers.DisposeAsync();
         }
     }
 }

@@ -39,7 +39,8 @@ public class ActionApiHelper(ISmartAPI smartAPI)
         // action.
         newPreventiveAction.ConnectedActionId = newDetectionAction.Id;
 
-        await UpdateAction(newPreventiveAction);
+        // Without the stored back link the preventive action is not shown as linked either.
+        if (!await UpdateAction(newPreventiveAction)) newPreventiveAction.ConnectedActionId = null;
 
         return new List<ActionDto>() { newPreventiveAction, newDetectionAction };
     }
@@ -60,16 +61,18 @@ public class ActionApiHelper(ISmartAPI smartAPI)
         return null;
     }
 
-    public async Task UpdateAction(ActionDto action)
+    public async Task<bool> UpdateAction(ActionDto action)
     {
         try
         {
             await SmartApi.FmeaActionPUTAsync(action.Id, action);
+            return true;
         }
         catch (Exception)
         {
             if (Debugger.IsAttached)
                 Debugger.Break();
         }
+        return false;
     }
 }

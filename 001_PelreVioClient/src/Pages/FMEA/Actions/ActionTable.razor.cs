@@ -165,6 +165,11 @@ public partial class ActionTable
     private List<Lvl3ProcessFlowHelper>? lvl3ProcessFlowHelperList { get; set; }
 
     /// <summary>
+    /// The message of a failed add or delete, shown above the grid.
+    /// </summary>
+    private string errorMessage = string.Empty;
+
+    /// <summary>
     /// Holds the configuration for the status column's editing behavior,
     /// including step and precision for numeric inputs.
     /// </summary>
@@ -634,9 +639,17 @@ public partial class ActionTable
         // An action without an FMEA takes the component's FmeaId, or 0 when that is null. Example:
         // FmeaId 0 with parameter 7 becomes 7. FmeaId 3 stays 3.
         item.FmeaId = item.FmeaId == 0 ? FmeaId ?? 0 : item.FmeaId;
-        var createdItem = await SmartApi.FmeaActionPOSTAsync(item);
-        // Storing the server id lets later updates and deletes address the record.
-        item.Id = createdItem.Id;
+        try
+        {
+            var createdItem = await SmartApi.FmeaActionPOSTAsync(item);
+            // Storing the server id lets later updates and deletes address the record.
+            item.Id = createdItem.Id;
+        }
+        catch (Exception ex)
+        {
+            errorMessage = ex.Message;
+            StateHasChanged();
+        }
     }
 
     /// <summary>
@@ -654,7 +667,15 @@ public partial class ActionTable
     /// <param name="id">The identifier of the action item to delete.</param>
     private async Task DeleteActionAsync(int id)
     {
-        await SmartApi.FmeaActionDELETEAsync(id);
+        try
+        {
+            await SmartApi.FmeaActionDELETEAsync(id);
+        }
+        catch (Exception ex)
+        {
+            errorMessage = ex.Message;
+            StateHasChanged();
+        }
     }
 
     /// <summary>

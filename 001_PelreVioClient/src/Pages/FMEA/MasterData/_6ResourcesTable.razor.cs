@@ -33,6 +33,8 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
         private ObservableCollection<FmeaMDResourceDto> resourceList { get; set; }
 
+        private string errorMessage = string.Empty;
+
         private string GridId
         {
             // With MasterDataId 12 the grid ID is "MDResource_12", which keeps grids for different
@@ -53,6 +55,15 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             // binds to a null source.
             if (resourceList == null)
                 return;
+
+            // A failed server call shows its error above the grid.
+            if (errorMessage != string.Empty)
+            {
+                builder.OpenElement(90, "div");
+                builder.AddAttribute(91, "class", "alert alert-danger");
+                builder.AddContent(92, errorMessage);
+                builder.CloseElement();
+            }
 
             builder.OpenComponent<SfGrid<FmeaMDResourceDto>>(0);
             builder.AddComponentParameter(1, "DataSource", (IEnumerable<FmeaMDResourceDto>)resourceList);
@@ -317,7 +328,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
                     item.PropertyChanged -= DataPropertyChanges; // Detach the property change handler
 
                     // Perform removal operation
-                    DeleteResourceAsync(item.Id);
+                    _ = DeleteResourceAsync(item);
                 }
             }
         }
@@ -358,10 +369,20 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         /// <summary>
         /// Deletes a resource from the server.
         /// </summary>
-        /// <param name="id">The ID of the resource to delete.</param>
-        private async Task DeleteResourceAsync(int id)
+        /// <param name="item">The resource to delete.</param>
+        private async Task DeleteResourceAsync(FmeaMDResourceDto item)
         {
-            await SmartApi.MDResourceDELETEAsync(id);
+            try
+            {
+                await SmartApi.MDResourceDELETEAsync(item.Id);
+            }
+            catch (Exception ex)
+            {
+                // The server still holds the resource, so its row comes back with the error.
+                errorMessage = ex.Message;
+                resourceList?.Add(item);
+                StateHasChanged();
+            }
         }
 
         public IEditorSettings ResourceTypeEditParams = new DropDownEditCellParams

@@ -15,9 +15,9 @@ public partial class SmartInPlaceEditorComponent
     /// Pushes every edit to the parent through ValueChanged, since the text area binds to this
     /// component's own copy of Value.
     /// </summary>
-    private void OnValueChanged()
+    private async Task OnValueChanged()
     {
-        ValueChanged.InvokeAsync(Value);
+        await ValueChanged.InvokeAsync(Value);
     }
 
     /// <summary>

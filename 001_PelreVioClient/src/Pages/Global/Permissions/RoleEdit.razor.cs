@@ -338,8 +338,9 @@ namespace PelreVio.Client.Pages.Global.Permissions
             {
                 await SmartApi.RolePUTAsync(RoleId, item);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                errorMessage = ex.Message;
             }
 
         }
