@@ -13,7 +13,7 @@ using Syncfusion.Blazor.Buttons;
 namespace PelreVio.Client.Pages.FMEA.MasterData
 {
     [Authorize]
-    [RenderModeInteractiveAuto]
+    [InteractiveAutoRenderMode]
     public class _2LegalRequirementsTable : ComponentBase
     {
         [Inject] private ILogger<_2LegalRequirementsTable> Logger { get; set; } = default!;
@@ -257,7 +257,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             }
         }
 
-        private sealed class RenderModeInteractiveAutoAttribute : RenderModeAttribute
+        private sealed class InteractiveAutoRenderModeAttribute : RenderModeAttribute
         {
             public override IComponentRenderMode Mode => RenderMode.InteractiveAuto;
         }

@@ -20,7 +20,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
     #region MasterData (Resources)
 
     [Authorize]
-    [AutoRenderMode]
+    [InteractiveAutoRenderMode]
     public class _6ResourcesTable : ComponentBase
     {
         private SfGrid<FmeaMDResourceDto> datagrid;
@@ -399,7 +399,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         /// The component asks for InteractiveAuto, so it can run on the server first and on
         /// WebAssembly later.
         /// </summary>
-        private sealed class AutoRenderModeAttribute : RenderModeAttribute
+        private sealed class InteractiveAutoRenderModeAttribute : RenderModeAttribute
         {
             public override IComponentRenderMode Mode
             {
