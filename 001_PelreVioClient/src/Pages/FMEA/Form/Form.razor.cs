@@ -33,7 +33,7 @@ namespace PelreVio.Client.Pages.FMEA.Form
 	{
 		[Parameter] public int FmeaId { get; set; }
 		[Inject]
-		private IJSRuntime IJSRuntime { get; set; } = null!;
+		private IJSRuntime JSRuntime { get; set; } = null!;
 		[Inject]
 		private ISmartAPI SmartApi { get; set; } = null!;
 		public List<FmeaFormLineDto> FormData { get; set; } = new List<FmeaFormLineDto>();

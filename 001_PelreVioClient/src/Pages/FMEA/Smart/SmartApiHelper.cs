@@ -16,16 +16,16 @@ namespace PelreVio.Client.Pages.FMEA.Smart
         /// Removes the row on the server first; the local list changes only after the call
         /// succeeds, so a failure leaves it untouched.
         /// </summary>
-        public async Task Lvl1Delete(List<Lvl1FailureEffectDto> lvl1FailureCauseList, Lvl1FailureEffectDto item)
+        public async Task Lvl1Delete(List<Lvl1FailureEffectDto> lvl1FailureEffectsList, Lvl1FailureEffectDto item)
         {
             try
             {
                 await SmartApi.Lvl1FailureEffectDELETEAsync(item.Lvl1FailureEffectId);
                 // Matching uses the == operator of the DTO, so whether a copy is found depends on
                 // how that type defines equality.
-                var pp = lvl1FailureCauseList.FirstOrDefault(i => i == item);
-                if (pp != null)
-                    lvl1FailureCauseList.Remove(pp);
+                var listItem = lvl1FailureEffectsList.FirstOrDefault(i => i == item);
+                if (listItem != null)
+                    lvl1FailureEffectsList.Remove(listItem);
             }
             catch (Exception)
             {
@@ -46,9 +46,9 @@ namespace PelreVio.Client.Pages.FMEA.Smart
                     var result = await SmartApi.Lvl1FailureEffectPOSTAsync(item);
                     // The posted row is swapped for the server result so the list holds the
                     // assigned id; if not found, the result is appended.
-                    var f = lvl1FailureEffectsList.FirstOrDefault(i => i == item);
-                    if (f != null)
-                        lvl1FailureEffectsList[lvl1FailureEffectsList.IndexOf(f)] = result;
+                    var listItem = lvl1FailureEffectsList.FirstOrDefault(i => i == item);
+                    if (listItem != null)
+                        lvl1FailureEffectsList[lvl1FailureEffectsList.IndexOf(listItem)] = result;
                     else
                         lvl1FailureEffectsList.Add(result);
                 }
@@ -72,9 +72,9 @@ namespace PelreVio.Client.Pages.FMEA.Smart
             try
             {
                 await SmartApi.Lvl2FailureModeDELETEAsync(item.Lvl2FailureModeId);
-                var pp = lvl2FailureModeList.FirstOrDefault(i => i == item);
-                if (pp != null)
-                    lvl2FailureModeList.Remove(pp);
+                var listItem = lvl2FailureModeList.FirstOrDefault(i => i == item);
+                if (listItem != null)
+                    lvl2FailureModeList.Remove(listItem);
             }
             catch (Exception)
             {
@@ -91,9 +91,9 @@ namespace PelreVio.Client.Pages.FMEA.Smart
                 {
                     //Insert
                     var result = await SmartApi.Lvl2FailureModePOSTAsync(item);
-                    var f = lvl2FailureModeList.FirstOrDefault(i => i == item);
-                    if (f != null)
-                        lvl2FailureModeList[lvl2FailureModeList.IndexOf(f)] = result;
+                    var listItem = lvl2FailureModeList.FirstOrDefault(i => i == item);
+                    if (listItem != null)
+                        lvl2FailureModeList[lvl2FailureModeList.IndexOf(listItem)] = result;
                     else
                         lvl2FailureModeList.Add(result);
 
@@ -127,9 +127,9 @@ namespace PelreVio.Client.Pages.FMEA.Smart
             try
             {
                 await SmartApi.Lvl3FailureCauseDELETEAsync(item.Lvl3FailureCauseId);
-                var pp = lvl3FailureCauseList.FirstOrDefault(i => i == item);
-                if (pp != null)
-                    lvl3FailureCauseList.Remove(pp);
+                var listItem = lvl3FailureCauseList.FirstOrDefault(i => i == item);
+                if (listItem != null)
+                    lvl3FailureCauseList.Remove(listItem);
             }
             catch (Exception)
             {
@@ -146,9 +146,9 @@ namespace PelreVio.Client.Pages.FMEA.Smart
                 {
                     //Insert
                     var result = await SmartApi.Lvl3FailureCausePOSTAsync(item);
-                    var f = lvl3FailureCauseList.FirstOrDefault(i => i == item);
-                    if (f != null)
-                        lvl3FailureCauseList[lvl3FailureCauseList.IndexOf(f)] = result;
+                    var listItem = lvl3FailureCauseList.FirstOrDefault(i => i == item);
+                    if (listItem != null)
+                        lvl3FailureCauseList[lvl3FailureCauseList.IndexOf(listItem)] = result;
                     else
                         lvl3FailureCauseList.Add(result);
                 }

@@ -12,7 +12,7 @@ public partial class SmartLvl1ContextMenu
 {
     [Parameter] public int FmeaId { get; set; }
     [Parameter] public Lvl1RightClickParameter RightClickParameter { get; set; }
-    [Parameter] public List<Lvl1FailureEffectDto> Lvl1FailureCauseList { get; set; }
+    [Parameter] public List<Lvl1FailureEffectDto> Lvl1FailureEffectsList { get; set; }
 
     [Parameter] public EventCallback Lvl1StateChange { get; set; }
 
@@ -69,19 +69,19 @@ public partial class SmartLvl1ContextMenu
             return;
         }
 
-        if (Lvl1FailureCauseList == null)
+        if (Lvl1FailureEffectsList == null)
         {
             return;
         }
 
         // The new order is derived from the existing list relative to the clicked column and the
         // chosen side.
-        var myOrder = OrderHelper.GetNewOrder(Lvl1FailureCauseList, lvl1, direction);
+        var myOrder = OrderHelper.GetNewOrder(Lvl1FailureEffectsList, lvl1, direction);
 
         var newLvl1 = SmartHelper.GetNewLvl1Item(FmeaId, lvl1.FunctionType, order: myOrder);
 
         // The parent is told to refresh only after the create or update call has finished.
-        await SmartApiHelper.Lvl1CreateOrUpdateHandler(Lvl1FailureCauseList, newLvl1);
+        await SmartApiHelper.Lvl1CreateOrUpdateHandler(Lvl1FailureEffectsList, newLvl1);
         await Lvl1StateChange.InvokeAsync();
     }
 
@@ -93,7 +93,7 @@ public partial class SmartLvl1ContextMenu
         }
 
         // Unlike AddNewColumn, a null list is not checked here before being passed on.
-        await SmartApiHelper.Lvl1Delete(Lvl1FailureCauseList, lvl1);
+        await SmartApiHelper.Lvl1Delete(Lvl1FailureEffectsList, lvl1);
         await Lvl1StateChange.InvokeAsync();
     }
 

@@ -171,7 +171,7 @@ public class SmartLvl1Rows : ComponentBase
 
             builder.OpenComponent<SmartLvl1ContextMenu>(17);
             builder.AddComponentParameter(18, "FmeaId", FmeaId);
-            builder.AddComponentParameter(19, "Lvl1FailureCauseList", lvl1FailureEffectsList);
+            builder.AddComponentParameter(19, "Lvl1FailureEffectsList", lvl1FailureEffectsList);
             builder.AddComponentParameter(20, "Lvl1StateChange", EventCallback.Factory.Create(this, StateChanged));
             builder.AddComponentParameter(21, "RightClickParameter", RightClickSelectedLvl1);
             builder.CloseComponent();

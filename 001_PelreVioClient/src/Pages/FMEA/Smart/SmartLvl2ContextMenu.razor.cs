@@ -65,16 +65,16 @@ public partial class SmartLvl2ContextMenu
             // Unknown item ids, including the separator, fall through to a completed task.
             await (item.Id switch
             {
-                IdLineAddAbove => AddNewColumn(RightClickParameter.Lvl2FailureMode,
+                IdLineAddAbove => AddNewLine(RightClickParameter.Lvl2FailureMode,
                     OrderHelper.Direction.BeforeOrLeft),
-                IdLineAddBelow => AddNewColumn(RightClickParameter.Lvl2FailureMode, OrderHelper.Direction.AfterOrRight),
-                IdDelete => DeleteColumn(RightClickParameter.Lvl2FailureMode),
+                IdLineAddBelow => AddNewLine(RightClickParameter.Lvl2FailureMode, OrderHelper.Direction.AfterOrRight),
+                IdDelete => DeleteLine(RightClickParameter.Lvl2FailureMode),
                 _ => Task.CompletedTask
             });
         }
     }
 
-    private async Task AddNewColumn(Lvl2FailureModeDto? lvl2, OrderHelper.Direction direction)
+    private async Task AddNewLine(Lvl2FailureModeDto? lvl2, OrderHelper.Direction direction)
     {
         if (lvl2 is not null && Lvl2FailureModeList is not null)
         {
@@ -90,7 +90,7 @@ public partial class SmartLvl2ContextMenu
         }
     }
 
-    private async Task DeleteColumn(Lvl2FailureModeDto? lvl2)
+    private async Task DeleteLine(Lvl2FailureModeDto? lvl2)
     {
         // A null failure mode is ignored; the list itself may still be null here.
         if (lvl2 is not null)

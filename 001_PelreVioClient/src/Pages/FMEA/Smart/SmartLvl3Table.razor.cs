@@ -122,7 +122,7 @@ public partial class SmartLvl3Table() : ComponentBase
 
     }
     public Lvl3RightClickParameter RightClickSelectedLvl3 { get; set; } = null;
-    private void OnRightClick(Microsoft.AspNetCore.Components.Web.MouseEventArgs e, Lvl3FailureCauseDto lvl3Id)
+    private void OnRightClick(Microsoft.AspNetCore.Components.Web.MouseEventArgs e, Lvl3FailureCauseDto lvl3)
     {
         // Only the right mouse button (2) is handled. The fresh object with a timestamp makes a
         // repeated right-click on the same cause a new parameter value.
@@ -131,7 +131,7 @@ public partial class SmartLvl3Table() : ComponentBase
             RightClickSelectedLvl3 = new()
             {
                 TimeStamp = DateTime.Now,
-                Lvl3FailureCause = lvl3Id
+                Lvl3FailureCause = lvl3
             };
         }
     }

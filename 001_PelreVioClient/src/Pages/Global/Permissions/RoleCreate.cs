@@ -24,7 +24,7 @@ public partial class RoleCreate: ComponentBase
 
     private string errorMessage = string.Empty;
 
-    private async Task HandleCreateUser()
+    private async Task HandleCreateRole()
     {
         try
         {

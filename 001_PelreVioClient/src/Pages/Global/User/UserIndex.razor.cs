@@ -54,9 +54,7 @@ public class UserIndex : ComponentBase
         // column are left to the command buttons so delete does not also navigate.
         if (args.Column.Uid != EditColumnUid)
         {
-            // Despite the name, the id passed on is the user id, and the target is the user edit
-            // route.
-            NavigateToRoleEdit(args.RowData.Id);
+            NavigateToUserEdit(args.RowData.Id);
         }
     }
 
@@ -64,7 +62,7 @@ public class UserIndex : ComponentBase
     {
         if (args.CommandColumn.Uid == EditButtonUid)
         {
-            NavigateToRoleEdit(args.RowData.Id);
+            NavigateToUserEdit(args.RowData.Id);
         }
     }
 
@@ -93,12 +91,12 @@ public class UserIndex : ComponentBase
         }
     }
 
-    public void NavigateToRoleEdit(string roleId)
+    public void NavigateToUserEdit(string userId)
     {
-        NavigationManager.NavigateTo($"/user/{roleId}", forceLoad: false, replace: false);
+        NavigationManager.NavigateTo($"/user/{userId}", forceLoad: false, replace: false);
     }
 
-    public void NavigateToAddRole()
+    public void NavigateToAddUser()
     {
         // The fixed segment "create" is matched by the edit route's UserId parameter, so the edit
         // page receives "create" as the id.
@@ -113,7 +111,7 @@ public class UserIndex : ComponentBase
         {
             builder.OpenElement(1, "button");
             builder.AddAttribute(2, "class", "btn btn-primary mb-3");
-            builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToAddRole));
+            builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavigateToAddUser));
             builder.AddMarkupContent(4, "<i class=\"bi bi-plus-lg\"></i> Add User\r\n    ");
             builder.CloseElement();
         }
