@@ -87,7 +87,7 @@ namespace PelreVio.Client.Pages.FMEA.ProcessFlow
                 {
                     // The gap of 10000 leaves room to insert between steps. For example, a saved
                     // Order of 20000 gives the new slot 30000.
-                    processFlowItems.Add(GetNewParentItemDto(fmeaId, flowelement.Order + 10000));
+                    processFlowItems.Add(GetNewParentItemDto(fmeaId, flowelement.Order + ProcessFlow.SortOrderStep));
                 }
             }
             catch (Exception)

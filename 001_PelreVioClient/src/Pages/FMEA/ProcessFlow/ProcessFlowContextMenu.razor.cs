@@ -259,11 +259,11 @@ public class ProcessFlowContextMenu : ComponentBase
         {
             foreach (var item in items.Where(i => i.Order >= upperOrder).ToList())
             {
-                item.Order += 10000;
+                item.Order += ProcessFlow.SortOrderStep;
                 // The blank slot at the end is not stored yet.
                 if (item.Id != 0) await ProcessFlowApiHelper.UpdateExistingItem(item);
             }
-            upperOrder += 10000;
+            upperOrder += ProcessFlow.SortOrderStep;
         }
         return CalculateNewOrder(lowerOrder, upperOrder);
     }
@@ -305,7 +305,7 @@ public class ProcessFlowContextMenu : ComponentBase
                 .FirstOrDefault();
             // With no later sibling, a gap of 10000 is assumed, so a last step at 100 gets a new
             // step at 5100.
-            int nextOrder = nextItem is null ? singleStep.Order + 10000 : nextItem!.Order;
+            int nextOrder = nextItem is null ? singleStep.Order + ProcessFlow.SortOrderStep : nextItem!.Order;
 
             newOrder = await NewOrderBetween(ProcessFlowItemList.Where(i => i.ParentId == singleStep.ParentId), singleStep!.Order, nextOrder);
         }
@@ -361,7 +361,7 @@ public class ProcessFlowContextMenu : ComponentBase
                 .FirstOrDefault();
             // With nothing below, a gap of 10000 is assumed, so a process at 300 gets a new one at
             // 5300.
-            int nextOrder = nextItem is null ? process.Order + 10000 : nextItem!.Order;
+            int nextOrder = nextItem is null ? process.Order + ProcessFlow.SortOrderStep : nextItem!.Order;
 
             newOrder = await NewOrderBetween(ProcessFlowItemList, process.Order, nextOrder);
         }

@@ -18,7 +18,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
                 // 2000; with one at 5000, a new row at 7000.
                 for (var i = lvl3ItemsForProcessFlow.Count; i < 2; i++)
                 {
-                    var newItem = SmartHelper.GetNewLvl3Item(fmeaId, processFlowItemId, null, max + ((i + 1) * 1000));
+                    var newItem = SmartHelper.GetNewLvl3Item(fmeaId, processFlowItemId, null, max + ((i + 1) * SmartHelper.SmartOrderStep));
                     lvl3FailureCauseList.Add(newItem);
                     lvl3ItemsForProcessFlow.Add(newItem);
                 }

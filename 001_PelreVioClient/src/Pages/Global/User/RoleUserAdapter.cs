@@ -29,7 +29,7 @@ public class RoleUserAdapter: DataAdaptor {
         object userId;
         // "UserId" comes from the grid query parameters. If it is absent, userId stays null and
         // the cast below passes null to the API.
-        dataManagerRequest.Params.TryGetValue("UserId", out userId);
+        dataManagerRequest.Params.TryGetValue(UserRoleIndex.ParamUserId, out userId);
         // If the fetch fails, the exception goes on to the grid as a failed read, so neither the
         // list of an earlier read nor a null list is shown in its place.
         try {
