@@ -75,8 +75,8 @@ namespace PelreVio.Client.Pages.FMEA.Fmea
             builder.AddComponentParameter(15, "TotalSize", TotalSize);
             // The table's scroll callback reloads the full list; the query parameters are ignored
             // by LoadFmeas.
-            builder.AddComponentParameter(16, "OnScroll", EventCallback.Factory.Create<QueryParameters>(this, new Func<QueryParameters, Task>(LoadFmeas)));
-            builder.AddComponentParameter(17, "OnDeleted", EventCallback.Factory.Create<int>(this, new Func<int, Task>(Delete)));
+            builder.AddComponentParameter(16, "OnScroll", EventCallback.Factory.Create<QueryParameters>(this, LoadFmeas));
+            builder.AddComponentParameter(17, "OnDeleted", EventCallback.Factory.Create<int>(this, Delete));
             builder.AddComponentParameter(18, "ErrorMessage", errorMessage);
             builder.AddComponentParameter(19, "HasWritePermissions", hasWritePermissions);
             builder.CloseComponent();

@@ -76,7 +76,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
                 builder.AddComponentParameter(10, "Position", FabPosition.BottomRight);
                 builder.AddComponentParameter(11, "IconCss", "fab-icons fab-icon-add");
                 builder.AddComponentParameter(12, "Title", "Add");
-                builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(AddRecord)));
+                builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddRecord));
                 builder.CloseComponent();
             }
         }

@@ -71,7 +71,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             builder.OpenComponent<SfGrid<FmeaMDInterfaceDto>>(0);
             // The grid is bound to the ObservableCollection itself, so inserts and removals on
             // interfaceList reach the grid.
-            builder.AddComponentParameter(1, "DataSource", (IEnumerable<FmeaMDInterfaceDto>)this.interfaceList);
+            builder.AddComponentParameter(1, "DataSource", this.interfaceList);
             builder.AddComponentParameter(2, "ID", GridId);
             builder.AddComponentParameter(3, "AllowPaging", false);
             builder.AddComponentParameter(4, "ChildContent", (RenderFragment)(gridBuilder =>

@@ -49,7 +49,7 @@ public partial class _5LLCustomerComplaints : ComponentBase
 
         foreach (var item in comparableProductsList)
         {
-            item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(DataPropertyChanges);
+            item.PropertyChanged += DataPropertyChanges;
         }
         
         // The count unit depends on the lessons-learned type; any other type keeps the plain
@@ -143,7 +143,7 @@ public partial class _5LLCustomerComplaints : ComponentBase
         {
             foreach (FmeaMDLLComparableProductsItemDto item in e.NewItems)
             {
-                item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(DataPropertyChanges);
+                item.PropertyChanged += DataPropertyChanges;
 
                 // Rows with Id 0 have never been posted, so only those are created on the backend.
                 if (item.Id == 0)
@@ -158,7 +158,7 @@ public partial class _5LLCustomerComplaints : ComponentBase
         {
             foreach (FmeaMDLLComparableProductsItemDto item in e.OldItems)
             {
-                item.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(DataPropertyChanges);
+                item.PropertyChanged -= DataPropertyChanges;
                 // The delete is fire-and-forget; a failure brings the row back and shows its error.
                 _ = DeleteComparableProductItemAsync(item);
             }

@@ -66,7 +66,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             }
 
             builder.OpenComponent<SfGrid<FmeaMDResourceDto>>(0);
-            builder.AddComponentParameter(1, "DataSource", (IEnumerable<FmeaMDResourceDto>)resourceList);
+            builder.AddComponentParameter(1, "DataSource", resourceList);
             builder.AddComponentParameter(2, "ID", GridId);
             builder.AddComponentParameter(3, "AllowPaging", false);
             builder.AddAttribute(4, "ChildContent", (RenderFragment)BuildGridContent);
@@ -189,7 +189,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             var resourceTypes = Enum.GetValues(typeof(ResourceTypeEnum)).Cast<ResourceTypeEnum>().ToList();
 
             builder.OpenComponent<SfDropDownList<ResourceTypeEnum, ResourceTypeEnum>>(0);
-            builder.AddComponentParameter(1, "DataSource", (IEnumerable<ResourceTypeEnum>)resourceTypes);
+            builder.AddComponentParameter(1, "DataSource", resourceTypes);
             builder.AddComponentParameter(2, "Placeholder", "Select Resource Type");
             builder.AddComponentParameter(3, "Value", resource.ResourceType);
             // ValueChanged and ValueExpression are given together so the dropdown works as a

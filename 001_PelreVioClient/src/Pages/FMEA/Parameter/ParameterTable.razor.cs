@@ -62,7 +62,7 @@ namespace PelreVio.Client.Pages.FMEA.Parameter
             builder.AddComponentParameter(2, "AllowPaging", false);
             // Without write rights no toolbar is shown, so rows cannot be added, edited or deleted
             // from the UI.
-            builder.AddComponentParameter(3, "Toolbar", (object?)(HasWritePermissions ? new string[] { "Add", "Edit", "Delete", "Update", "Cancel" } : null));
+            builder.AddComponentParameter(3, "Toolbar", HasWritePermissions ? new string[] { "Add", "Edit", "Delete", "Update", "Cancel" } : null);
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(gridContent =>
             {
                 gridContent.OpenComponent<SfDataManager>(5);
@@ -114,7 +114,7 @@ namespace PelreVio.Client.Pages.FMEA.Parameter
                     columns.AddAttribute(39, "EditTemplate", (RenderFragment<object>)(context => editor =>
                     {
                         editor.OpenComponent<SfDropDownList<string, string>>(40);
-                        editor.AddComponentParameter(41, "DataSource", (IEnumerable<string>)VisibilityOptions);
+                        editor.AddComponentParameter(41, "DataSource", VisibilityOptions);
                         editor.AddComponentParameter(43, "Value", ((ParameterLinkDto)context).Parameter?.Visibility.ToString());
                         editor.AddComponentParameter(44, "ValueChanged", EventCallback.Factory.Create<string>(this, value => (((ParameterLinkDto)context).Parameter ??= new ParameterDto()).Visibility = Enum.Parse<ParameterVisiblityEnum>(value)));
                         editor.CloseComponent();

@@ -76,7 +76,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
                     content.OpenComponent<SfDataForm>(10);
                     // The form binds to the parent's object, so edits land in Lvl1Model as they
                     // are typed, before any valid submit.
-                    content.AddAttribute(11, "Model", (object)Lvl1Model);
+                    content.AddAttribute(11, "Model", Lvl1Model);
                     content.AddAttribute(12, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleValidSubmit));
                     content.AddAttribute(13, "ChildContent", (RenderFragment)(form =>
                     {

@@ -267,8 +267,8 @@ public class SmartLvl1Rows : ComponentBase
                 builder.OpenComponent<SfNumericTextBox<int?>>(8);
                 // Severity is limited to 1–10 by the input. The read-only branch below prints the
                 // stored value as is, including null as empty.
-                builder.AddComponentParameter(9, "Max", (int?)10);
-                builder.AddComponentParameter(10, "Min", (int?)1);
+                builder.AddComponentParameter(9, "Max", 10);
+                builder.AddComponentParameter(10, "Min", 1);
                 builder.AddComponentParameter(11, "ShowSpinButton", true);
                 builder.AddComponentParameter(12, "CssClass", "sqs-numeric sqs-lvl1-numeric");
                 builder.AddComponentParameter(13, "Enabled", HasWritePermissions);

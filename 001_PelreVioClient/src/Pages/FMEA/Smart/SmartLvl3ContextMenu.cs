@@ -11,7 +11,6 @@ using PelreVio.Client.Helpers;
 using PelreVio.Client.Models;
 using PelreVio.DTO.Fmea;
 using System.Collections.ObjectModel;
-using PelreVio.DTO.Shared.Interfaces;
 using static PelreVio.Client.Helpers.OrderHelper;
 
 namespace PelreVio.Client.Pages.FMEA.Smart
@@ -132,7 +131,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
         /// </summary>
         public static int CalculateNewOrder(int order1, int order2)
         {
-            return (int)((order1 + order2) / 2);
+            return (order1 + order2) / 2;
         }
 
         private async Task OnMenuSelection(MenuEventArgs<MenuItem> args)
@@ -184,7 +183,7 @@ namespace PelreVio.Client.Pages.FMEA.Smart
 
             // Only columns of the same process flow item take part in the order calculation, so
             // each item's columns keep their own ordering.
-            int newOrder = OrderHelper.GetNewOrder(Lvl3FailureCauseList.Where(i => i.ProcessFlowItemId == lvl3.ProcessFlowItemId).Cast<IOrder>().ToList(), lvl3, direction);
+            int newOrder = OrderHelper.GetNewOrder(Lvl3FailureCauseList.Where(i => i.ProcessFlowItemId == lvl3.ProcessFlowItemId).ToList(), lvl3, direction);
             // The new column belongs to the same FMEA and process flow item as the clicked column
             // and carries the computed order.
             Lvl3FailureCauseDto lvl3FailureCauseDto = SmartHelper.GetNewLvl3Item(FmeaId, lvl3.ProcessFlowItemId, order: newOrder);

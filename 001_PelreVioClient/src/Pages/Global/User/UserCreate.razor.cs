@@ -118,7 +118,7 @@ public class UserCreate : ComponentBase
         builder.OpenComponent<SfDataForm>(9);
         builder.AddAttribute(10, "ID", "Create-user");
         builder.AddAttribute(11, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, HandleCreateUser));
-        builder.AddAttribute(12, "Model", (object)this.User);
+        builder.AddAttribute(12, "Model", this.User);
         builder.AddAttribute(13, "ColumnSpacing", "10px");
         builder.AddAttribute(14, "ButtonsAlignment", FormButtonsAlignment.Right);
         // The form content is passed as a method group and re-runs on every render, so the

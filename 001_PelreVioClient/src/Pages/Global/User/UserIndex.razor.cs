@@ -129,7 +129,7 @@ public class UserIndex : ComponentBase
         builder.OpenComponent<SfGrid<ApplicationUserDto>>(9);
         // UserList is null until initialization finishes, so the first render binds the grid to no
         // data.
-        builder.AddComponentParameter(10, "DataSource", (IEnumerable<ApplicationUserDto>)UserList);
+        builder.AddComponentParameter(10, "DataSource", UserList);
         builder.AddComponentParameter(11, "AllowPaging", true);
         builder.AddComponentParameter(12, "AllowSelection", true);
         builder.AddAttribute(13, "ChildContent", (RenderFragment)(gridBuilder =>
