@@ -49,8 +49,7 @@ public class ActionApiHelper(ISmartAPI smartAPI)
     {
         try
         {
-            var newAction = await SmartApi.FmeaActionPOSTAsync(action);
-            return newAction;
+            return await SmartApi.FmeaActionPOSTAsync(action);
         }
         catch (Exception)
         {

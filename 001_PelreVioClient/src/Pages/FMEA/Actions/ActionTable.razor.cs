@@ -344,8 +344,7 @@ public partial class ActionTable
             else if (FmeaId is not null)
             {
                 // Without a Lvl3Id, a set FmeaId loads every action of that FMEA from the API.
-                var internalActionListTask = await SmartApi.FmeaActionByFmeaIdAsync(FmeaId.Value);
-                InternalActionList = new ObservableCollection<ActionDto>(internalActionListTask);
+                InternalActionList = new ObservableCollection<ActionDto>(await SmartApi.FmeaActionByFmeaIdAsync(FmeaId.Value));
             }
             else if (FmeaList is not null && FmeaList.Count > 0)
             {
@@ -353,8 +352,7 @@ public partial class ActionTable
                 var fmeaIds = FmeaList.Select(f => f.Id).Distinct().ToList();
                 // Duplicate FMEA ids are removed before the request, so each FMEA is asked for
                 // once.
-                var internalActionListTask = await SmartApi.FmeaActionsByFmeaIdsAsync(fmeaIds);
-                InternalActionList = new ObservableCollection<ActionDto>(internalActionListTask);
+                InternalActionList = new ObservableCollection<ActionDto>(await SmartApi.FmeaActionsByFmeaIdsAsync(fmeaIds));
             }
             else
             {

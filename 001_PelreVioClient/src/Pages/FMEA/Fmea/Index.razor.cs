@@ -93,8 +93,7 @@ namespace PelreVio.Client.Pages.FMEA.Fmea
                 // With no referenced companies the API is not called and CompanyList stays empty.
                 if (companyIds.Any())
                 {
-                    var companies = await SmartApi.CompaniesByIdsAsync(companyIds);
-                    this.CompanyList = companies.ToList();
+                    this.CompanyList = (await SmartApi.CompaniesByIdsAsync(companyIds)).ToList();
                 }
             }
             catch (Exception ex)
@@ -108,8 +107,7 @@ namespace PelreVio.Client.Pages.FMEA.Fmea
 
         private async Task LoadFmeas(QueryParameters queryParams = null)
         {
-            var fmeas = await SmartApi.FmeaAllAsync();
-            FmeaList = fmeas.ToList();
+            FmeaList = (await SmartApi.FmeaAllAsync()).ToList();
             TotalSize = FmeaList.Count();
         }
 

@@ -136,9 +136,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
-            var data = await SmartApi.MDLegalARegulatoryReqByMasterDataIdAsync(MasterDataId);
-            var dataList = data.ToList();
-            legalReqList = new ObservableCollection<FmeaMDLegalReqDto>(dataList);
+            legalReqList = new ObservableCollection<FmeaMDLegalReqDto>(await SmartApi.MDLegalARegulatoryReqByMasterDataIdAsync(MasterDataId));
 
             // The handlers are attached after the initial fill, so loading the existing entries
             // sends no POST.
@@ -235,8 +233,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         private async Task AddLegalRequirementAsync(FmeaMDLegalReqDto item)
         {
             item.MasterDataId = MasterDataId;
-            var respose = await SmartApi.MDLegalARegulatoryReqPOSTAsync(item);
-            item.Id = respose.Id;
+            item.Id = (await SmartApi.MDLegalARegulatoryReqPOSTAsync(item)).Id;
         }
         private async Task UpdateLegalRequirementAsync(FmeaMDLegalReqDto item)
         {

@@ -149,9 +149,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
         protected override async Task OnInitializedAsync()
         {
-            var specialCharacteristics = (await SmartApi.MDSpecialCharacteristicByMasterDataIdAsync(MasterDataId)).ToList();           
-
-            specialCharList = new ObservableCollection<FmeaMDSpecialCharacteristicDto>(specialCharacteristics);
+            specialCharList = new ObservableCollection<FmeaMDSpecialCharacteristicDto>(await SmartApi.MDSpecialCharacteristicByMasterDataIdAsync(MasterDataId));
             // Handlers are attached after the initial items are added, so loading existing entries
             // does not post them again.
             specialCharList.CollectionChanged += DataCollectionChanged;
@@ -265,8 +263,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             // The master-data id is set again here so that every entry posted belongs to this
             // page's record.
             item.MasterDataId = MasterDataId;
-            var EntryReturned = await SmartApi.MDSpecialCharacteristicPOSTAsync(item);
-            item.SpecialCharacteristicId = EntryReturned.SpecialCharacteristicId;
+            item.SpecialCharacteristicId = (await SmartApi.MDSpecialCharacteristicPOSTAsync(item)).SpecialCharacteristicId;
         }
         private async Task UpdateSpecialCharacteristicAsync(FmeaMDSpecialCharacteristicDto item)
         {

@@ -39,16 +39,11 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             {
                 masterData = await SmartApi.MasterDataByFmeaIdAsync(FmeaId);
 
-                var l = await SmartApi.MDLegalARegulatoryReqByMasterDataIdAsync(masterData.MasterDataId);
-                legalReqList = l.ToList();
-                var s = await SmartApi.MDSpecialCharacteristicByMasterDataIdAsync(masterData.MasterDataId);
-                specialCharaList = s.ToList();
-                var i = await SmartApi.MDInterfaceGETByMasterDataIdAsync(masterData.MasterDataId);
-                interfaceList = i.ToList();
-                var ll = await SmartApi.MDLLComparableProductsGETByMasterDataIdAsync(masterData.MasterDataId);
-                lessonsLearnd = ll.ToList();
-                var res = await SmartApi.MDResourceByMasterDataIdAsync(masterData.MasterDataId);
-                resouceList = res.ToList();
+                legalReqList = (await SmartApi.MDLegalARegulatoryReqByMasterDataIdAsync(masterData.MasterDataId)).ToList();
+                specialCharaList = (await SmartApi.MDSpecialCharacteristicByMasterDataIdAsync(masterData.MasterDataId)).ToList();
+                interfaceList = (await SmartApi.MDInterfaceGETByMasterDataIdAsync(masterData.MasterDataId)).ToList();
+                lessonsLearnd = (await SmartApi.MDLLComparableProductsGETByMasterDataIdAsync(masterData.MasterDataId)).ToList();
+                resouceList = (await SmartApi.MDResourceByMasterDataIdAsync(masterData.MasterDataId)).ToList();
 
                 // Makes sure at least one lessons-learned record exists, so its section always has
                 // a panel to edit.
@@ -56,12 +51,10 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
                 {
                     await SmartApi.MDLLComparableProductsPOSTAsync(new FmeaMDLLComparableProductsDto() { MasterDataId = masterData.MasterDataId });
                     // Reloads after the POST so the list holds the record as the server stored it.
-                    ll = await SmartApi.MDLLComparableProductsGETByMasterDataIdAsync(masterData.MasterDataId);
-                    lessonsLearnd = ll.ToList();
+                    lessonsLearnd = (await SmartApi.MDLLComparableProductsGETByMasterDataIdAsync(masterData.MasterDataId)).ToList();
                 }
 
-                var llTotal = await SmartApi.LLComparableProductItemCountByMasterDataIdAsync(masterData.MasterDataId);
-                lessonsLearndCount = llTotal;
+                lessonsLearndCount = await SmartApi.LLComparableProductItemCountByMasterDataIdAsync(masterData.MasterDataId);
 
                 hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.MasterData);
             }

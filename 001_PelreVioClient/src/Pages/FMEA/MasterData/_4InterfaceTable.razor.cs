@@ -176,11 +176,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
 
         protected override async Task OnInitializedAsync()
         {
-            var derp = await SmartApi.MDInterfaceGETByMasterDataIdAsync(MasterDataId);
-
-            var derp2 = derp.ToList();
-
-            this.interfaceList = new ObservableCollection<FmeaMDInterfaceDto>(derp2);
+            this.interfaceList = new ObservableCollection<FmeaMDInterfaceDto>(await SmartApi.MDInterfaceGETByMasterDataIdAsync(MasterDataId));
 
             // INotifyCollectionChanged* :)
             this.interfaceList.CollectionChanged += DataCollectionChanged;
@@ -340,11 +336,9 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             // posted under this component's record.
             item.MasterDataId = MasterDataId;
 
-            var derp = await SmartApi.MDInterfacePOSTAsync(item);
-
             // The Id returned by the server is written back onto the same object the grid shows,
             // which ties the row to its server record for later PUT and DELETE calls.
-            item.Id = derp.Id;
+            item.Id = (await SmartApi.MDInterfacePOSTAsync(item)).Id;
         }
 
         /// <summary>

@@ -42,8 +42,7 @@ public partial class _5LLCustomerComplaints : ComponentBase
     /// </summary>
     protected override async Task OnInitializedAsync()
     {
-        var l = (await SmartApi.LLComparableProductItemGETByMasterDataIdAsync(MasterDataId, LLType)).ToList();
-        comparableProductsList = new ObservableCollection<FmeaMDLLComparableProductsItemDto>(l);
+        comparableProductsList = new ObservableCollection<FmeaMDLLComparableProductsItemDto>(await SmartApi.LLComparableProductItemGETByMasterDataIdAsync(MasterDataId, LLType));
 
         comparableProductsList.CollectionChanged += DataCollectionChanged;
 
@@ -192,8 +191,7 @@ public partial class _5LLCustomerComplaints : ComponentBase
         item.LLComparableProductsId = LessonsLearned.Id;
         item.Type = LLType;
 
-        var newItem = await SmartApi.MDLLComparableProductItemPOSTAsync(item);
-        item.Id = newItem.Id;
+        item.Id = (await SmartApi.MDLLComparableProductItemPOSTAsync(item)).Id;
     }
 
     private async Task UpdateComparableProductItemAsync(FmeaMDLLComparableProductsItemDto item)

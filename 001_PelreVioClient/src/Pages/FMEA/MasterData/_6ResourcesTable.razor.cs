@@ -203,9 +203,7 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
         {            
             // The handlers are wired only after the list is filled, so the rows loaded here raise
             // no CollectionChanged and are not posted again.
-            var tempList = (await SmartApi.MDResourceByMasterDataIdAsync(MasterDataId)).ToList();
-
-            resourceList = new ObservableCollection<FmeaMDResourceDto>(tempList);
+            resourceList = new ObservableCollection<FmeaMDResourceDto>(await SmartApi.MDResourceByMasterDataIdAsync(MasterDataId));
 
             resourceList.CollectionChanged += DataCollectionChanged;
 
@@ -351,10 +349,9 @@ namespace PelreVio.Client.Pages.FMEA.MasterData
             // MasterDataId is set again here so every posted row belongs to this component's
             // master record, whatever the caller filled in.
             item.MasterDataId = MasterDataId;
-            var result = await SmartApi.MDResourcePOSTAsync(item);
             // The server Id is written back onto the same object that the grid shows, which lets
             // later PUT and DELETE calls find the record.
-            item.Id = result.Id;
+            item.Id = (await SmartApi.MDResourcePOSTAsync(item)).Id;
         }
 
         /// <summary>

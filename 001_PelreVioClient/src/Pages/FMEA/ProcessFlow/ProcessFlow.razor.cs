@@ -51,8 +51,7 @@ public partial class ProcessFlow
             var hasWritePermissionsTask = PermissionService
                 .HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.ProcessFlow);
 
-            var processFlowItemsResult = await processFlowItemsTask;
-            processFlowItems = processFlowItemsResult.ToList();
+            processFlowItems = (await processFlowItemsTask).ToList();
             parameter = await parameterTask;
             hasWritePermissions = await hasWritePermissionsTask;
             processTypeDropDownSource = parameter

@@ -16,34 +16,31 @@ namespace PelreVio.Client.Pages.FMEA.Smart
         /// </summary>
         public static Lvl1FailureEffectDto GetNewLvl1Item(int fmeaId, FunctionTypeEnum type, List<Lvl1FailureEffectDto>? lvl1List = null, int? order = null)
         {
-            var newItem = new Lvl1FailureEffectDto
+            return new Lvl1FailureEffectDto
             {
                 FmeaId = fmeaId,
                 FunctionType = type,
                 Order = order ?? (lvl1List?.Select(l => l.Order).DefaultIfEmpty(0).Max() ?? 0) + SmartOrderStep
             };
-            return newItem;
         }
 
         public static Lvl2FailureModeDto GetNewLvl2Item(int fmeaId, List<Lvl2FailureModeDto>? lvl2List = null, int? order = null)
         {
-            var newItem = new Lvl2FailureModeDto
+            return new Lvl2FailureModeDto
             {
                 FmeaId = fmeaId,
                 Order = order ?? (lvl2List?.Select(l=>l.Order).DefaultIfEmpty(0).Max()??0)+SmartOrderStep
             };
-            return newItem;
         }
 
         public static Lvl3FailureCauseDto GetNewLvl3Item(int fmeaId, int processFlowItemId, List<Lvl3FailureCauseDto>? lvl3List=null, int? order=null)
         {
-            var newItem = new Lvl3FailureCauseDto
+            return new Lvl3FailureCauseDto
             {
                 FmeaId = fmeaId,
                 ProcessFlowItemId = processFlowItemId,
                 Order = order ?? (lvl3List?.Select(l => l.Order).DefaultIfEmpty(0).Max()??0) + SmartOrderStep
             };
-            return newItem;
         }
     }
 }

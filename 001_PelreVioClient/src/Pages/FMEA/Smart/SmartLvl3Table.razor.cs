@@ -80,13 +80,12 @@ public partial class SmartLvl3Table() : ComponentBase
         }
         // A null status or 0 gives red, and 1 gives green. Any other value, such as 0.5, gives
         // yellow.
-        var result = status switch
+        return status switch
         {
             1 => "green",
             0 => "red",
             _ => "yellow"
         };
-        return result;
     }
 
     public async Task ToggleVisibility(ProcessFlowItemDto processFlowItem)
@@ -189,8 +188,7 @@ public partial class SmartLvl3Table() : ComponentBase
                 };
                 // The local list changes only after the server call returns, so a call that throws
                 // leaves lvl2lvl3Network as it was.
-                var createdRecord = await SmartApi.NetworkLvl2Lvl3POSTAsync(networkRecord);
-                lvl2lvl3Network.Add(createdRecord);
+                lvl2lvl3Network.Add(await SmartApi.NetworkLvl2Lvl3POSTAsync(networkRecord));
             }
             else
             {

@@ -19,8 +19,7 @@ namespace PelreVio.Client.Pages.Global.Permissions
             // Controls the add button, command column and grid delete setting.
             hasWritePermissions = await PermissionService.HasPermissionAsync(PermissionLevelEnum.Write, PermissionEnum.RoleManagement);
 
-            var roleList = await SmartApi.RoleAllAsync();
-            roles = roleList.ToList();
+            roles = (await SmartApi.RoleAllAsync()).ToList();
         }
 
         private async Task OnRecordClick(RecordClickEventArgs<RoleDto> args)
@@ -48,13 +47,11 @@ namespace PelreVio.Client.Pages.Global.Permissions
         }
         public void NavigateToRoleEdit(int roleId)
         {
-            string uri = "/role/" + roleId.ToString();
-            NavigationManager.NavigateTo(uri, forceLoad: false);
+            NavigationManager.NavigateTo("/role/" + roleId.ToString(), forceLoad: false);
         }
         public void NavigateToAddRole()
         {
-            string uri = "/role/create";
-            NavigationManager.NavigateTo(uri, forceLoad: false);
+            NavigationManager.NavigateTo("/role/create", forceLoad: false);
         }
         
         /// <summary>

@@ -33,8 +33,7 @@ public class RoleUserAdapter: DataAdaptor {
         // If the fetch fails, the exception goes on to the grid as a failed read, so neither the
         // list of an earlier read nor a null list is shown in its place.
         try {
-            var response = await SmartApi.RoleUserByUserIdAsync((string)userId);
-            roleUsers = response.ToList();
+            roleUsers = (await SmartApi.RoleUserByUserIdAsync((string)userId)).ToList();
         } catch (Exception) {
             throw;
         }

@@ -43,9 +43,8 @@ public class UserIndex : ComponentBase
             PermissionLevelEnum.Write,
             PermissionEnum.UserCreate
         );
-        var users = await SmartApi.UserAllAsync();
         // Copied into a list so single rows can be removed after a delete.
-        UserList = users.ToList();
+        UserList = (await SmartApi.UserAllAsync()).ToList();
     }
 
     private async Task OnRecordClick(RecordClickEventArgs<ApplicationUserDto> args)

@@ -149,11 +149,8 @@ public class UserRoleIndex : ComponentBase
         AdditionalParams.AddParams(ParamUserId, UserId);
         try
         {
-            var companyEntities = await SmartApi.CompanyAllAsync();
-            companies = companyEntities.ToList();
-
-            var roleEntities = await SmartApi.RoleAllAsync();
-            roles = roleEntities.ToList();
+            companies = (await SmartApi.CompanyAllAsync()).ToList();
+            roles = (await SmartApi.RoleAllAsync()).ToList();
             // Refresh reloads rows so the foreign columns can resolve names once companies and
             // roles are present; a grid not rendered yet gets them when it first renders.
             if (datagrid is not null)
