@@ -77,12 +77,12 @@ public partial class ProcessFlow
 
     private void OnRightClick(MouseEventArgs e, ProcessFlowItemDto? process = null, ProcessFlowItemDto? singleStep = null)
     {
-        RightClickSelectedProcessFlow = (new ProcessFlowRightClickParameter
+        RightClickSelectedProcessFlow = new ProcessFlowRightClickParameter
         {
             TimeStamp = DateTime.Now,
             Process = process,
             SingleStep = singleStep,
-        });
+        };
     }
 
     public const int SortOrderStep = 10000;

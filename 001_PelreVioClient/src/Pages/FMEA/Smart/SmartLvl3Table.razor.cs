@@ -20,7 +20,7 @@ using PelreVio.Client.Models;
 
 namespace PelreVio.Client.Pages.FMEA.Smart;
 
-public partial class SmartLvl3Table() : ComponentBase
+public partial class SmartLvl3Table : ComponentBase
 {
     private SmartActionModal smartActionModal;
     [Parameter]
