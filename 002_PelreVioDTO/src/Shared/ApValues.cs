@@ -1073,8 +1073,7 @@ public static class ApValues
         // all of them, so this indexer throws only if a row has been removed from the table. It is
         // a plain dictionary read with no arithmetic. Example: (8, 4, 7) gives High while (8, 4,
         // 6) gives Medium, since detection 7 is where that row turns.
-        var apEnum = pfmeaApMap[(severity, occurrence, detection)];
-        return apEnum;
+        return pfmeaApMap[(severity, occurrence, detection)];
     }
 
     /// <summary>
